@@ -1,0 +1,6 @@
+namespace TELRARA900ShutdownMonitor
+{
+    public partial class App : System.Windows.Application
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace TELRARA900UtilityTool.UserControls
+{
+    /// <summary>
+    /// UCTitleMddbCheck.xaml の相互作用ロジック
+    /// </summary>
+    public partial class UCTitleMddbCheck : UserControl
+    {
+        /// <summary>
+        /// Title panel with a label and a description; it only loads its XAML.
+        /// </summary>
+        public UCTitleMddbCheck()
+        {
+            InitializeComponent();
+        }
+    }
+}
