@@ -53,6 +53,8 @@ namespace telrara900ServiceStop
             // name to kill and match logs for, e.g. "TELRARA900_MSM" gives "MSM".
             name = data[1];
 
+            // The worker's first log check reads startDate, so it is set before the worker starts.
+            startDate = DateTime.UtcNow;
             // プロセス終了
             StopProc();
 
@@ -62,7 +64,6 @@ namespace telrara900ServiceStop
             {
                 // タイマ監視開始
                 StartMon();
-                startDate = DateTime.UtcNow;
                 // プロセス停止スレッドへの復帰確認
                 while (thread != null)
                 {

@@ -463,7 +463,7 @@ namespace TELRARA900VersionUp.Utilities
             {
                 message += ne.Message;
                 // DBがすでに存在しているかを判定
-                if (ne.Code != null && ne.Code == "42P04")
+                if ((ne as PostgresException)?.SqlState == "42P04")
                 {
                     result = true;
                 }
@@ -495,7 +495,7 @@ namespace TELRARA900VersionUp.Utilities
             {
                 message += ne.Message;
                 // Roleがすでに存在しているかを判定
-                if (ne.Code != null && ne.Code == "42710")
+                if ((ne as PostgresException)?.SqlState == "42710")
                 {
                     result = true;
                 }
@@ -526,7 +526,7 @@ namespace TELRARA900VersionUp.Utilities
             {
                 message += ne.Message;
                 // すでに実行済のSQLかを判定
-                if (ne.Code != null && ne.Code == "42710")
+                if ((ne as PostgresException)?.SqlState == "42710")
                 {
                     result = true;
                 }

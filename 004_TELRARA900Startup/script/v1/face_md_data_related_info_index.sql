@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs relies on an index on face_md_data_related_info.

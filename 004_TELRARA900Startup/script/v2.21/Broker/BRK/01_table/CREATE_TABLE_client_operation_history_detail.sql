@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs uses client_operation_history_detail.

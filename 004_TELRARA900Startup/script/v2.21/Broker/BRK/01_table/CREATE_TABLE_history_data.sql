@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs uses history_data.

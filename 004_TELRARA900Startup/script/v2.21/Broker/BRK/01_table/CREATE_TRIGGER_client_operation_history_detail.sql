@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs relies on a trigger on client_operation_history_detail.

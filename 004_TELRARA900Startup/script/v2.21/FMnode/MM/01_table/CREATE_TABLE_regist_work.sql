@@ -1,0 +1,2 @@
+-- These programs only TRUNCATE regist_work, so it has no columns.
+CREATE TABLE regist_work ();

@@ -1,0 +1,1 @@
+-- Kept empty: the columns of rt_alarm_history that these programs use are in its CREATE TABLE script.

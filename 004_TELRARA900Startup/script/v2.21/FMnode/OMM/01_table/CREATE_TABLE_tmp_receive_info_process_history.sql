@@ -1,0 +1,1 @@
+-- Kept empty: tmp_receive_info_process_history is created by v2/FMnode/OMM/01_table/CREATE_TABLE_tmp_receive_info_process_history.sql.

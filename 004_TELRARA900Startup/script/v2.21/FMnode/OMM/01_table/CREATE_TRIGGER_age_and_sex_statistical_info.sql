@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs uses age_and_sex_statistical_info.

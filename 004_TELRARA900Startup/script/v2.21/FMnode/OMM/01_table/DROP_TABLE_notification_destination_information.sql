@@ -1,0 +1,1 @@
+-- Kept empty: 006's updateRdbV4 reads notification_destination_information and drops it itself.

@@ -1,0 +1,1 @@
+-- Kept empty: the columns of face_md_data_related_info that these programs use are in its CREATE TABLE script.

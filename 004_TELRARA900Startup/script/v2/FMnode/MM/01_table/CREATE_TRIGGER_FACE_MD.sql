@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs relies on a trigger on face_md_data_related_info.

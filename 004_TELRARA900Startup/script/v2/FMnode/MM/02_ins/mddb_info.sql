@@ -1,0 +1,1 @@
+-- Kept empty: these programs only read and update mddb_info rows; they need none inserted here.

@@ -1,0 +1,1 @@
+-- Kept empty: the columns of notification_destination_information that these programs use are in its CREATE TABLE script.

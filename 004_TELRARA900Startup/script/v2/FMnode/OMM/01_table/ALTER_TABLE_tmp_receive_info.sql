@@ -1,0 +1,1 @@
+-- Kept empty: the columns of tmp_receive_info that these programs use are in its CREATE TABLE script.

@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs uses person_face_md_data_related_info.

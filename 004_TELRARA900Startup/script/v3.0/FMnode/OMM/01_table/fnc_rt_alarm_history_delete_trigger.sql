@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs relies on this trigger function.

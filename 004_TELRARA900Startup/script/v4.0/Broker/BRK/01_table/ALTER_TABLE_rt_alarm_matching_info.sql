@@ -1,0 +1,1 @@
+-- Kept empty: these programs only TRUNCATE rt_alarm_matching_info in BRK; its CREATE TABLE script has all it needs.

@@ -1,0 +1,1 @@
+-- Kept empty: nothing in these programs uses person_regist_work.
