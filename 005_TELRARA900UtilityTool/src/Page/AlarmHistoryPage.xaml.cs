@@ -680,7 +680,7 @@ namespace TELRARA900UtilityTool.Page
 
             // データベース接続用
             Npgsql.NpgsqlConnection connect = null;
-            if (Utility.DbConnect.Instance.ConnectPostgre("OMM", out connect) == false)
+            if (Utility.DbConnect.Instance.ConnectPostgre("OMM", ref connect) == false)
             {
                 return (rtCode);
             }

@@ -70,7 +70,7 @@ namespace TELRARA900UtilityTool.Page
             DtCamRcvTable.Instance.CamRcvTableRegist();
             DtCamRcvTable.Instance.CamRcvTableInit();
             this.ucBestShotDataLoad.ServerIpText.Text = TELRARA900UtilityTool.Properties.Settings.Default.BROKER_IP;
-            if (!Utility.Utility.Instance.ipV4AddressCheck(this.ucBestShotDataLoad.ServerIpText.Text))
+            if (!Utility.Instance.ipV4AddressCheck(this.ucBestShotDataLoad.ServerIpText.Text))
             {
                 this.ucBestShotDataLoad.ServerIpText.Focus();
             }
@@ -346,7 +346,7 @@ namespace TELRARA900UtilityTool.Page
         private void LoadNodeData()
         {
             string svIpa = this.ucBestShotDataLoad.ServerIpText.Text;
-            if (!Utility.Utility.Instance.ipV4AddressCheck(svIpa))
+            if (!Utility.Instance.ipV4AddressCheck(svIpa))
             {
                 MessageBox.Show("Please check [Broker Ip Address] ...");
                 return;
@@ -594,7 +594,7 @@ namespace TELRARA900UtilityTool.Page
                 s = s + dtNow.ToString("yyyyMMddHHmmss") + ".csv";
                 string outFile = s;                            //出力ファイル
                 // CSV出力
-                Utility.CsvConvert.Instance.ConvertDataTableToCsv(data, outFile, true);
+                CsvConvert.Instance.ConvertDataTableToCsv(data, outFile, true);
             }
             waitDispOffByThread();
         }
@@ -664,7 +664,7 @@ namespace TELRARA900UtilityTool.Page
                         s = s + dtNow.ToString("yyyyMMddHHmmss") + ".csv";
                         string outFile = s;                            //出力ファイル
                                                                        // CSV出力
-                        Utility.CsvConvert.Instance.ConvertDataTableToCsv(expData, outFile, true);
+                        CsvConvert.Instance.ConvertDataTableToCsv(expData, outFile, true);
                     }
                 }
             }

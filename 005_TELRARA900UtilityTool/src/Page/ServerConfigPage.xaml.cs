@@ -1,7 +1,6 @@
 using TELRARA900UtilityTool.SubWindow;
 using TELRARA900UtilityTool.UserControls;
 using TELRARA900UtilityTool.Utility;
-using TELRARA900UtilityTool.Utility.Dao;
 using TELRARA900UtilityTool.Utility.DataTableUnit;
 using TELRARA900UtilityTool.Utility.KmsUnit;
 using TELRARA900UtilityTool.Utility.ProtocolUnit;

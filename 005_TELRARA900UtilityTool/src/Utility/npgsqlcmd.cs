@@ -5,7 +5,6 @@ using Npgsql;
 using System.Data;
 using System.Text.RegularExpressions;
 using System.Data.Common;
-using TELRARA900UtilityTool.WindowCommon;
 namespace TELRARA900UtilityTool.Utility
 {
     /// <summary>
