@@ -109,7 +109,7 @@ namespace TELRARA900UtilityTool.Page
         /// </summary>
         private void ucBtnClear_click(object sender, RoutedEventArgs e)
         {
-            LoadButton_Click(sender, e);
+            ClearButton_Click(sender, e);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace TELRARA900UtilityTool.Page
         private void NextButton_Click(object sender, RoutedEventArgs e)
         {
             skipButton(false);
-            if (endPtr < totalPtr)
+            if (endPtr <= totalPtr)
             {
                 // The next page starts at the current exclusive end. viewPointerGet then works out
                 // endPtr again, so an end of 257 gives a new start of 257.
@@ -262,7 +262,7 @@ namespace TELRARA900UtilityTool.Page
             try
             {
                 // ファイルのオープン
-                StreamReader sr = new StreamReader(fpath + fname, false);
+                StreamReader sr = new StreamReader(fpath + fname, Encoding.GetEncoding("Shift_JIS"));
                 // impDataTableのStringに読み取った一列を入れる変数
                 impDataTable = new System.Data.DataTable();
                 impDataTable.Columns.Add("CameraNo", typeof(Int64));
@@ -723,6 +723,7 @@ namespace TELRARA900UtilityTool.Page
                     dr["Score"] = (Decimal)wkScore;
                     rtDataTable.Rows.Add(dr);
                 }
+                reader.Close();
                 // マッチング情報の「登録情報」を読み込み、登録顔画像を取り出す
                 NpgsqlDataReader reader2 = readCmd2.ExecuteReader();
                 while (reader2.Read())

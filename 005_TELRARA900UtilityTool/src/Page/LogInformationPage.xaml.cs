@@ -323,10 +323,11 @@ namespace TELRARA900UtilityTool.Page
                         evt,   // イベント
                         hisno);
                 }
+                dr.Close();
 
-                // A second query on the same connection while dr is still open. Whether Npgsql
-                // allows this depends on its settings, and any exception lands in the catch below
-                // with ret still true.
+                // A second query on the same connection, after dr is closed (Npgsql allows one
+                // open reader per connection). Any exception lands in the catch below with ret
+                // still true.
                 NpgsqlDataReader dr1 = null;
                 object[] args2 = new object[3];
                 args2[0] = conn;

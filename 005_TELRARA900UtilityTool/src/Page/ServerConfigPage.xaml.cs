@@ -1005,6 +1005,8 @@ namespace TELRARA900UtilityTool.Page
             // The install id is also pushed into the shared Protocol instance, where it affects
             // later protocol calls from anywhere.
             Protocol.Instance.strInstallId = rs2instabidl;
+            // カメラから取得した顔認証パラメータ（facedata.txt）を保存域へ読込
+            faceParmSaveAreaSet();
 
             // カメラから取得したMACアドレスと保存されているMACアドレスを比較する
             string cccam_mac = ccam_mac;
@@ -2203,6 +2205,7 @@ namespace TELRARA900UtilityTool.Page
                     }
 
                 }
+                dr.Close();
 
                 // 顔照合サーバノードを取得
                 nodes = String.Empty;
@@ -2211,7 +2214,7 @@ namespace TELRARA900UtilityTool.Page
                 instSql = instSql + "  and delete_flg = 0  ";
                 instSql = instSql + instSql2;
                 // A new reader is opened on the same connection. Npgsql allows one open reader per
-                // connection, so the first reader must already be fully read when this runs.
+                // connection, so the first reader is closed above.
                 command = new NpgsqlCommand(instSql, conn);
                 dr = command.ExecuteReader();
                 while (dr.Read())

@@ -150,9 +150,9 @@ namespace TELRARA900UtilityTool.Utility.DataBaseUnit
             string sql2 = "SELECT value FROM parameter_info WHERE (key1 = 'server' AND key2 = 'ip_address')";
             string sql3 = "SELECT value FROM parameter_info WHERE (key1 = 'broker_1' AND key2 = 'mac_address')";
             NpgsqlCommand cmd1;
-            NpgsqlDataReader dr1;               // close 不要
+            NpgsqlDataReader dr1;               // 次のクエリ前にclose
             NpgsqlCommand cmd2;
-            NpgsqlDataReader dr2;               // close 不要
+            NpgsqlDataReader dr2;               // 次のクエリ前にclose
             NpgsqlCommand cmd3;
             NpgsqlDataReader dr3;               // close 不要
             try
@@ -167,6 +167,7 @@ namespace TELRARA900UtilityTool.Utility.DataBaseUnit
                     brkIp = dr1.GetString(0);
                     flgb = true;
                 }
+                dr1.Close();
 
                 cmd2 = new NpgsqlCommand(sql2, conn);
                 dr2 = cmd2.ExecuteReader();
@@ -177,6 +178,7 @@ namespace TELRARA900UtilityTool.Utility.DataBaseUnit
                     faceIp = dr2.GetString(0);
                     flgf = true;
                 }
+                dr2.Close();
                 cmd3 = new NpgsqlCommand(sql3, conn);
                 dr3 = cmd3.ExecuteReader();
 
