@@ -19,6 +19,11 @@ sed -i -E 's/(peer|md5|scram-sha-256)[[:space:]]*$/trust/' /etc/postgresql/$pgve
 pg_ctlcluster $pgver main status >/dev/null 2>&1 && pg_ctlcluster $pgver main reload || pg_ctlcluster $pgver main start
 until pg_isready -h 127.0.0.1 -p 5432 -q; do sleep 1; done
 
+# Redis on 127.0.0.1:6379 (005's best-shot monitor reads it), without saving to disk.
+command -v redis-server >/dev/null || { apt-get update; DEBIAN_FRONTEND=noninteractive apt-get install -y redis-server; }
+redis-cli -h 127.0.0.1 -p 6379 ping >/dev/null 2>&1 || redis-server --bind 127.0.0.1 --port 6379 --save '' --daemonize yes
+until redis-cli -h 127.0.0.1 -p 6379 ping >/dev/null 2>&1; do sleep 1; done
+
 # BRK, OMM, MM with their roles, from the scripts in the order 004's InitRdb runs them.
 psql() { command psql -h 127.0.0.1 -p 5432 -v ON_ERROR_STOP=1 -q "$@"; }
 for db in BRK OMM MM; do
