@@ -122,6 +122,7 @@ namespace TELRARA900UtilityTool.Page
             ucAlarmFileLoad.ExportButton.IsEnabled = false;
             skipButton(false);
             pageViewInit();
+            AlarmNo.Text = "";
             mappingClear();
             bLoadMap = false;
             bInportMap = false;
@@ -502,7 +503,6 @@ namespace TELRARA900UtilityTool.Page
             endPtr = 0;
             totalPtr = 0;
             TAlarmNo.Content = "";
-            AlarmNo.Text = "";
         }
 
         /// <summary>

@@ -225,7 +225,6 @@ namespace TELRARA900UtilityTool.Page
             endFacePtr = 0;
             totalFacePtr = 0;
             TFaceNo.Content = "";
-            FaceNo.Text = "";
         }
 
         /// <summary>
