@@ -41,6 +41,15 @@ namespace CydeRio.SubWindows
         }
 
         /// <summary>
+        /// The form the wizards (004, 006) call; they pass false for both flags, which nothing
+        /// reads, and get the same blinking window.
+        /// </summary>
+        public ProcessMessageWindow(string message, bool flag1, bool flag2)
+            : this(message)
+        {
+        }
+
+        /// <summary>
         /// タイマースタート
         /// </summary>
         private void timerStart()

@@ -78,6 +78,15 @@ namespace TELRARA900UtilityTool.Utility
             return bRet;
         }
 
+        /// <summary>
+        /// Passing errMsg false suppresses the warning dialog, as in macAddressCheck.
+        /// </summary>
+        public bool ipV4AddressCheck( string ipa, bool errMsg ) {
+            bool bRet = ipV4AddressCheck( ipa );
+            if( !bRet ) { if( errMsg ) MessageBox.Show( "IP Address Illeagal !!", "Warning", MessageBoxButton.OK, MessageBoxImage.Exclamation ); }
+            return bRet;
+        }
+
         // ------------------------------------------------------------
         // IP Address Same Address Check
         // ------------------------------------------------------------

@@ -399,6 +399,36 @@ namespace TELRARA900VersionUp.Utilities.FileUnit
             return result;
         }
 
+        /// <summary>
+        /// ファイルをコピーする
+        /// </summary>
+        /// <param name="srcname">コピー元ファイル名</param>
+        /// <param name="dstname">コピー先ファイル名</param>
+        /// <returns>true:正常終了／false:例外発生</returns>
+        public bool FileCopy(string srcname, string dstname)
+        {
+            bool result = false;
+
+            try
+            {
+                if (File.Exists(dstname))
+                {
+                    // As in FileRename, the old destination is deleted first, so a failed copy
+                    // leaves none.
+                    File.Delete(dstname);
+                }
+
+                File.Copy(srcname, dstname);
+                result = true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+
+            return result;
+        }
+
 
         /// <summary>
         /// ファイルをコピーする
