@@ -1,10 +1,9 @@
 using System;
 using System.Data;
 using System.Windows;
-using TELRARA900VersionUp.Utilities.CommonUnit;
+using TELRARA900UtilityTool.Utility;
 using TELRARA900VersionUp.Properties;
 using Npgsql;
-using TELRARA900VersionUp.Utilities.NetworkUnit;
 
 namespace TELRARA900VersionUp.Utilities.DataBaseUnit
 {

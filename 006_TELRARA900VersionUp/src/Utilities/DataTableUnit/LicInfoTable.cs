@@ -1,6 +1,10 @@
 using System;
 using System.Linq;
 using System.Data;
+#if TELRARA900STARTUP
+// Built into 004 too, where the tables are 004's MainWindow's.
+using MainWindow = TELRARA900Startup.MainWindow;
+#endif
 
 namespace TELRARA900VersionUp.Utilities.DataTableUnit
 {

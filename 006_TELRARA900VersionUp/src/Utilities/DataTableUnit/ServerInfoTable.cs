@@ -12,7 +12,11 @@ using System.Diagnostics;
 using System.Data;
 using Npgsql;
 using TELRARA900VersionUp.Utilities.DataBaseUnit;
-using TELRARA900VersionUp.Utilities.CommonUnit;
+using TELRARA900UtilityTool.Utility;
+#if TELRARA900STARTUP
+// Built into 004 too, where the tables are 004's MainWindow's.
+using MainWindow = TELRARA900Startup.MainWindow;
+#endif
 
 namespace TELRARA900VersionUp.Utilities.DataTableUnit
 {

@@ -10,6 +10,7 @@ using System.Net.Sockets;
 using System.Security;
 using System.Text;
 using Microsoft.Win32;
+using TELRARA900UtilityTool.Utility;
 
 namespace TELRARA900VersionUp.Utilities.KMSUnit
 {
