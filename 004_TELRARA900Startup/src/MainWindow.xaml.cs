@@ -1,4 +1,4 @@
-using TELRARA900Startup.SubWindows;
+using CydeRio.SubWindows;
 using TELRARA900Startup.Utilities.SystemUnit;
 using System;
 using System.Data;
@@ -7,12 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-using TELRARA900Startup.Utilities.CommonUnit;
-using TELRARA900Startup.Utilities.DataTableUnit;
-using TELRARA900Startup.Utilities.KMSUnit;
+using TELRARA900UtilityTool.Utility;
+using TELRARA900VersionUp.Utilities.DataTableUnit;
+using TELRARA900VersionUp.Utilities.KMSUnit;
 using System.ComponentModel;
 using TELRARA900Startup.PageView;
-using TELRARA900Startup.Utilities.FileUnit;
+using TELRARA900VersionUp.Utilities.FileUnit;
 
 
 namespace TELRARA900Startup
@@ -94,7 +94,7 @@ namespace TELRARA900Startup
             Properties.Settings.Default.Reset();
             // Writes the copied server info back after the Reset. iGuidMode is not passed here, so
             // it survives only in the static field.
-            Utilities.CommonUnit.Utility.Instance.easyServerInfoSave(strBrokerIpAddress, strBrokerMacAddress,
+            ServerInformation.Instance.easyServerInfoSave(strBrokerIpAddress, strBrokerMacAddress,
                                                                  strFaceMatchIpAddress, strFaceMatchMacAddress, bMasterMode);
 
             MainDataTableInit();
@@ -604,7 +604,8 @@ namespace TELRARA900Startup
             string strBrokerIpAddr = ucStartPage.ucServerIpEnter.txtBrokerIpa.Text;
 
             string strErrMsg = string.Empty;
-            bool bLocalSelect = bMasterMode;
+            // The role chosen on the start page: broker (master) or face matching server (slave).
+            bool bLocalSelect = ucStartPage.ucServerIpSelect.rbtnBroker.IsChecked == true;
 
             // This array is shared with the worker thread. serverCheckExe writes the error message
             // back to index 3 and the result to index 4.
@@ -667,6 +668,8 @@ namespace TELRARA900Startup
 
             step1DoingDisp();
 
+            // The page starts with the role kept from the last run.
+            ucStartPage.ucServerIpSelect.rbtnFaceMatch.IsChecked = !bMasterMode;
             ucStartPage.Visibility = Visibility.Visible;
             ucMiddlewarePage.Visibility = Visibility.Hidden;
             ucTelrara900EasyLicensePage.Visibility = Visibility.Hidden;

@@ -2,10 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Data;
-using TELRARA900Startup.Utilities.DataBaseUnit;
-using TELRARA900Startup.Utilities.DataTableUnit;
-using TELRARA900Startup.Utilities.KMSUnit;
-using TELRARA900Startup.Utilities.CommonUnit;
+using TELRARA900VersionUp.Utilities.DataBaseUnit;
+using TELRARA900VersionUp.Utilities.DataTableUnit;
+using TELRARA900VersionUp.Utilities.KMSUnit;
+using TELRARA900UtilityTool.Utility;
 using TELRARA900Startup.Utilities.SystemUnit;
 
 using Npgsql;
@@ -344,7 +344,7 @@ namespace TELRARA900Startup.PageView
                 string dbname = "OMM";
                 NpgsqlConnection conn = null;
                 // The license tables are in the local "OMM" database.
-                if (DbConnect.Instance.ConnectPostgre(ip_addr, dbname, out conn) == false)
+                if (DbConnect.Instance.ConnectPostgre(ip_addr, dbname, ref conn) == false)
                 {
                     MessageBox.Show(Properties.Resources.dmsg0202, Properties.Resources.dmsg0040,
                                     MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -462,7 +462,7 @@ namespace TELRARA900Startup.PageView
                 // "ABCDEFGHIJKLMNOP", the form used in licInfoTable and by LicenseKeyManage. A
                 // RegKey shorter than 19 characters throws here.
                 appRegKey = regKey.Substring(0, 4) + regKey.Substring(5, 4) + regKey.Substring(10, 4) + regKey.Substring(15, 4);
-                if (LicenseKeyManage.Instance.GetLicenseNameFromRegsirationKey(appRegKey, out licenseName, out chNumber) == true)
+                if (LicenseKeyManage.Instance.GetLicenseNameFromRegsirationKey(appRegKey, ref licenseName, ref chNumber) == true)
                 {
                     Console.WriteLine("licenseName=" + licenseName);
 
@@ -921,7 +921,6 @@ namespace TELRARA900Startup.PageView
             string appRegKey = string.Empty;
             string subRegKey = string.Empty;
             string licenseName = string.Empty;
-            short chNumber = 0;
             DateTime now = DateTime.Now;
             string now_str = DtimeConvert.Instance.ConvertLocalToUtcDatetime(now);
 
@@ -951,7 +950,8 @@ namespace TELRARA900Startup.PageView
                             // 1, so a row already saved is never inserted twice.
                             row2["LicenseKeyState"] = 2;
                             row2["Product"] = row["ModelName"];
-                            if (LicenseKeyManage.Instance.GetLicenseNameFromRegsirationKey(appRegKey, out licenseName, out chNumber) == true)
+                            short chNumber = 0;
+                            if (LicenseKeyManage.Instance.GetLicenseNameFromRegsirationKey(appRegKey, ref licenseName, ref chNumber) == true)
                             {
                                 row2["LicenseName"] = licenseName;
                                 row2["ChNumber"] = chNumber;
@@ -1072,10 +1072,10 @@ namespace TELRARA900Startup.PageView
             // Both decoding the key and its integrity check must pass; if decoding fails, false is
             // returned without a message.
             if (LicenseKeyManage.Instance.GetCheckRegistKeyInfo(strRegistKey,
-                out RegistrationNo,
-                out ModelCode,
-                out dateTime,
-                out Hash) == true)
+                ref RegistrationNo,
+                ref ModelCode,
+                ref dateTime,
+                ref Hash) == true)
             {
                 _RegistrationNo = RegistrationNo;
 
@@ -1083,9 +1083,9 @@ namespace TELRARA900Startup.PageView
                 if (LicenseKeyManage.Instance.CheckRegistKeyIntegrity(
                     ModelCode,
                     Hash,
-                    out tableFlg,
-                    out iprodId,
-                    out ModelName_wk))
+                    ref tableFlg,
+                    ref iprodId,
+                    ref ModelName_wk))
                 {
                     ret = true;
                     ModelName = ModelName_wk;
@@ -1120,12 +1120,12 @@ namespace TELRARA900Startup.PageView
             try
             {
                 //サーバーハンドル取得
-                if (DbConnect.Instance.ConnectPostgre(ip_addr, dbname, out conn))
+                if (DbConnect.Instance.ConnectPostgre(ip_addr, dbname, ref conn))
                 {
                     NpgsqlDataReader dr = null;
 
                     //INFOテーブル読込み
-                    if (DbLicenseInfo.Instance.licenseInfoGet(conn, out dr))
+                    if (DbLicenseInfo.Instance.licenseInfoGet(conn, ref dr))
                     {
                         licenseDataSet(dr);
                     }
@@ -1194,10 +1194,10 @@ namespace TELRARA900Startup.PageView
                     // keys (state 0) are kept only in the info table.
                     if (LicenseKeyState == 1 &&
                         LicenseKeyManage.Instance.GetCheckRegistKeyInfo(LicenseKey,
-                        out venderCode,
-                        out modelCode,
-                        out subKey,
-                        out hash) == true)
+                        ref venderCode,
+                        ref modelCode,
+                        ref subKey,
+                        ref hash) == true)
                     {
                         // Rebuilds the dashed display form from the 16-character database key,
                         // e.g. "ABCDEFGHIJKLMNOP" becomes "ABCD-EFGH-IJKL-MNOP"; the other
@@ -1205,10 +1205,10 @@ namespace TELRARA900Startup.PageView
                         string regKey = LicenseKey.Substring(0, 4) + "-" + LicenseKey.Substring(4, 4) + "-" + LicenseKey.Substring(8, 4) + "-" + LicenseKey.Substring(12, 4);
 
                         string prodNo = string.Empty;
-                        LicenseKeyManage.Instance.GetProductNoFromModelCode(modelCode, out prodNo);
+                        LicenseKeyManage.Instance.GetProductNoFromModelCode(modelCode, ref prodNo);
                         DataRow newRow = MainWindow.licTable.NewRow();
                         newRow["RegKey"] = regKey;
-                        LicenseKeyManage.Instance.GetProductNoFromModelCode(modelCode, out prodNo);
+                        LicenseKeyManage.Instance.GetProductNoFromModelCode(modelCode, ref prodNo);
                         newRow["ModelName"] = Product;
                         // The short state 1 is stored in the bool ActFlag column; this relies on
                         // the DataRow converting the value to true.
@@ -1287,9 +1287,6 @@ namespace TELRARA900Startup.PageView
         //MAC、MPRＩＤを表示する
         private void GetMprIdInformation()
         {
-            // This local hides the macAddr field, so the field stays empty and RegistLicense
-            // writes an empty CreateUser and UpdateUser.
-            string macAddr = string.Empty;
             string mprId = string.Empty;
 
             if (LicenseKeyManage.Instance.getMACaddressByPc())

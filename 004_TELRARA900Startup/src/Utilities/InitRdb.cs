@@ -522,7 +522,7 @@ namespace TELRARA900Startup.Utilities
 				message += ex.Message;
 
 				// すでに同じ名前のデータベースがある場合は成功とする
-				if(ex.Code == "42P04")
+				if((ex as PostgresException)?.SqlState == "42P04")
 				{
 					res = true;
 				}
@@ -562,7 +562,7 @@ namespace TELRARA900Startup.Utilities
 				message += ex.Message;
 
 				// すでに同じ名前のロールがある場合は成功とする
-				if(ex.Code == "42710")
+				if((ex as PostgresException)?.SqlState == "42710")
 				{
 					res = true;
 				}
@@ -596,7 +596,7 @@ namespace TELRARA900Startup.Utilities
 				message += ex.Message;
 
 				// すでに同じオブジェクトがある場合は成功とする
-				if(ex.Code == "42710")
+				if((ex as PostgresException)?.SqlState == "42710")
 				{
 					res = true;
 				}

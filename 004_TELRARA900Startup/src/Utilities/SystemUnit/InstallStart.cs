@@ -2,8 +2,9 @@ using System;
 using System.Data;
 using System.IO;
 using System.Text;
-using TELRARA900Startup.Utilities.DataTableUnit;
-using TELRARA900Startup.Utilities.FileUnit;
+using TELRARA900VersionUp.Utilities.DataTableUnit;
+using TELRARA900VersionUp.Utilities.FileUnit;
+using TELRARA900UtilityTool.Utility;
 
 namespace TELRARA900Startup.Utilities.SystemUnit
 {
@@ -63,7 +64,7 @@ namespace TELRARA900Startup.Utilities.SystemUnit
 
         public void installTableInit(System.Data.DataTable dt)
         {
-            DataTableUnit.xCommonTable.Instance.dTableInit(dt);
+            xCommonTable.Instance.dTableInit(dt);
         }
 
         /// <summary>

@@ -1,9 +1,9 @@
 using System;
 using System.Data.Common;
 using Npgsql;
-using TELRARA900Startup.Utilities.DataBaseUnit;
-using TELRARA900Startup.Utilities.DataTableUnit;
-using TELRARA900Startup.Utilities.KMSUnit;
+using TELRARA900VersionUp.Utilities.DataBaseUnit;
+using TELRARA900VersionUp.Utilities.DataTableUnit;
+using TELRARA900VersionUp.Utilities.KMSUnit;
 
 namespace TELRARA900Startup.Utilities.SystemUnit
 {

@@ -1,6 +1,6 @@
 using System;
 using Npgsql;
-using TELRARA900Startup.Utilities.CommonUnit;
+using TELRARA900UtilityTool.Utility;
 
 
 namespace TELRARA900Startup.Utilities.SystemUnit

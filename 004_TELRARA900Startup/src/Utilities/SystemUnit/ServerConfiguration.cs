@@ -1,7 +1,7 @@
 using System.Data;
 using Npgsql;
-using TELRARA900Startup.Utilities.DataBaseUnit;
-using TELRARA900Startup.Utilities.DataTableUnit;
+using TELRARA900VersionUp.Utilities.DataBaseUnit;
+using TELRARA900VersionUp.Utilities.DataTableUnit;
 
 namespace TELRARA900Startup.Utilities.SystemUnit
 {

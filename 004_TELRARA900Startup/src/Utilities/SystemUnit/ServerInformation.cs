@@ -2,8 +2,8 @@ using System;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using Npgsql;
-using TELRARA900Startup.Utilities.DataBaseUnit;
-using TELRARA900Startup.Utilities.CommonUnit;
+using TELRARA900VersionUp.Utilities.DataBaseUnit;
+using TELRARA900UtilityTool.Utility;
 
 
 namespace TELRARA900Startup.Utilities.SystemUnit
@@ -153,10 +153,17 @@ namespace TELRARA900Startup.Utilities.SystemUnit
             return ret;
         }
 
-        private void easyServerInfoSave(string brkIp, string brkMac, string fmIp, string fmMac, bool mFlag)
+        /// <summary>
+        /// Keeps the server addresses and the mode in the settings for the next start.
+        /// </summary>
+        public void easyServerInfoSave(string brkIp, string brkMac, string fmIp, string fmMac, bool mFlag)
         {
-            TELRARA900Startup.Utilities.CommonUnit.Utility.Instance.easyServerInfoSave(brkIp, brkMac,
-                                                    fmIp, fmMac, mFlag);
+            TELRARA900Startup.Properties.Settings.Default.BROKER_IPA = brkIp;
+            TELRARA900Startup.Properties.Settings.Default.BROKER_MAC = brkMac;
+            TELRARA900Startup.Properties.Settings.Default.FACEMATCH_IPA = fmIp;
+            TELRARA900Startup.Properties.Settings.Default.FACEMATCH_MAC = fmMac;
+            TELRARA900Startup.Properties.Settings.Default.MASTER_INSTALL = mFlag;
+            TELRARA900Startup.Properties.Settings.Default.Save();
         }
     }
 }

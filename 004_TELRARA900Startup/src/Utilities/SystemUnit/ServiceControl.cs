@@ -1,4 +1,4 @@
-using TELRARA900Startup.Utilities.FileUnit;
+using TELRARA900VersionUp.Utilities.FileUnit;
 using System;
 using System.ServiceProcess;
 using System.Diagnostics;
