@@ -88,7 +88,7 @@ namespace TELRARA900Startup.Utilities
 			@"\script\v2\FMnode\MM\01_table\ALTER_TABLE_face_md_data_related_info.sql",
 			@"\script\v2\FMnode\MM\01_table\ALTER_TABLE_regist_work.sql",
 			@"\script\v2\FMnode\MM\01_table\CREATE_TRIGGER_FACE_MD.sql",
-			@"\script\v2\FMnode\MM\02_ins\mddb_info.sql",
+			@"\script\v2\FMNode\MM\02_ins\mddb_info.sql",
 			@"\script\v2.21\FMnode\MM\01_table\CREATE_TABLE_regist_work.sql",
 			@"\script\v2.21\FMnode\MM\01_table\ALTER_TABLE_face_md_data_related_info.sql",
 			@"\script\v2.21\FMnode\MM\01_table\ALTER_TABLE_regist_work.sql",
