@@ -604,8 +604,7 @@ namespace TELRARA900Startup
             string strBrokerIpAddr = ucStartPage.ucServerIpEnter.txtBrokerIpa.Text;
 
             string strErrMsg = string.Empty;
-            // The role chosen on the start page: broker (master) or face matching server (slave).
-            bool bLocalSelect = ucStartPage.ucServerIpSelect.rbtnBroker.IsChecked == true;
+            bool bLocalSelect = bMasterMode;
 
             // This array is shared with the worker thread. serverCheckExe writes the error message
             // back to index 3 and the result to index 4.
@@ -668,8 +667,6 @@ namespace TELRARA900Startup
 
             step1DoingDisp();
 
-            // The page starts with the role kept from the last run.
-            ucStartPage.ucServerIpSelect.rbtnFaceMatch.IsChecked = !bMasterMode;
             ucStartPage.Visibility = Visibility.Visible;
             ucMiddlewarePage.Visibility = Visibility.Hidden;
             ucTelrara900EasyLicensePage.Visibility = Visibility.Hidden;

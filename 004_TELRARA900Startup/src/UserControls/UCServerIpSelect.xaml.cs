@@ -6,7 +6,7 @@ namespace TELRARA900Startup.UserControls
 {
     /// <summary>
     /// UCServerIpSelect.xaml の相互作用ロジック
-    /// The IPv4 addresses of this PC's working network cards, and the role of this PC.
+    /// The IPv4 addresses of this PC's working network cards.
     /// </summary>
     public partial class UCServerIpSelect : UserControl
     {
