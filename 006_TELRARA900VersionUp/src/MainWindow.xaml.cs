@@ -9,7 +9,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 
-using TELRARA900VersionUp.SubWindows;
+using CydeRio.SubWindows;
 
 // メッセージ出力
 using TELRARA900VersionUp.Properties;
@@ -153,11 +153,10 @@ namespace TELRARA900VersionUp
             strFaceMatchMacAddress = TELRARA900VersionUp.Properties.Settings.Default.FACEMATCH_MAC;
             iGuidMode = TELRARA900VersionUp.Properties.Settings.Default.GUID_TYPE;
 
-            // Settings are read into the static fields first and then reset to defaults, so later
-            // reads of Settings.Default (BROKER_IPA and others) get the default values, not the
-            // ones read here.
+            // Settings are read into the static fields first and then reset to defaults; the
+            // server addresses and the mode read here are saved back.
             TELRARA900VersionUp.Properties.Settings.Default.Reset();
-            TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.easyServerInfoSave(strBrokerIpAddress, strBrokerMacAddress, strFaceMatchIpAddress, strFaceMatchMacAddress, bMasterMode);
+            TELRARA900VersionUp.Utilities.SystemUnit.ServerInformation.Instance.easyServerInfoSave(strBrokerIpAddress, strBrokerMacAddress, strFaceMatchIpAddress, strFaceMatchMacAddress, bMasterMode);
 
             //-- 設定ファイル再読み込み
             MainDataTableInit();
@@ -589,7 +588,7 @@ namespace TELRARA900VersionUp
                                     // one line can match both checks.
                                     if (strBuf.StartsWith(PROC_IND_CTRL + "="))
                                     {
-                                        String strIndCtrlBuf = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC_IND_CTRL.Length + 1));
+                                        String strIndCtrlBuf = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC_IND_CTRL.Length + 1));
                                         if (strIndCtrlBuf == "1")
                                         {
                                             bIndCtrl = true;
@@ -601,43 +600,43 @@ namespace TELRARA900VersionUp
                                     }
                                     if (strBuf.StartsWith(PROC1_NAME + "="))
                                     {
-                                        strProcName[0] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC1_NAME.Length + 1));
+                                        strProcName[0] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC1_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC2_NAME + "="))
                                     {
-                                        strProcName[1] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC2_NAME.Length + 1));
+                                        strProcName[1] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC2_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC3_NAME + "="))
                                     {
-                                        strProcName[2] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC3_NAME.Length + 1));
+                                        strProcName[2] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC3_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC4_NAME + "="))
                                     {
-                                        strProcName[3] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC4_NAME.Length + 1));
+                                        strProcName[3] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC4_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC5_NAME + "="))
                                     {
-                                        strProcName[4] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC5_NAME.Length + 1));
+                                        strProcName[4] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC5_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC6_NAME + "="))
                                     {
-                                        strProcName[5] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC6_NAME.Length + 1));
+                                        strProcName[5] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC6_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC7_NAME + "="))
                                     {
-                                        strProcName[6] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC7_NAME.Length + 1));
+                                        strProcName[6] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC7_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC8_NAME + "="))
                                     {
-                                        strProcName[7] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC8_NAME.Length + 1));
+                                        strProcName[7] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC8_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC9_NAME + "="))
                                     {
-                                        strProcName[8] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC9_NAME.Length + 1));
+                                        strProcName[8] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC9_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC10_NAME + "="))
                                     {
-                                        strProcName[9] = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC10_NAME.Length + 1));
+                                        strProcName[9] = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(PROC10_NAME.Length + 1));
                                     }
                                     else if (strBuf.StartsWith(PROC_STARTSEQ_CTRL))
                                     {
@@ -665,7 +664,7 @@ namespace TELRARA900VersionUp
                                     }
                                     else
                                     {
-                                        String strbufSeq = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(0));
+                                        String strbufSeq = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(0));
                                         // A non-numeric line throws here and ends parsing; names
                                         // and orders read up to that point are kept.
                                         iStartSeq_buf[iStartSeq_cnt] = Convert.ToInt16(strbufSeq);
@@ -689,7 +688,7 @@ namespace TELRARA900VersionUp
                                     }
                                     else
                                     {
-                                        String strbufSeq = TELRARA900VersionUp.Utilities.CommonUnit.Utility.Instance.quoteDelBuf(strBuf.Substring(0));
+                                        String strbufSeq = TELRARA900UtilityTool.Utility.Utility.Instance.quoteDelBuf(strBuf.Substring(0));
                                         iStopSeq_buf[iStopSeq_cnt] = Convert.ToInt16(strbufSeq);
                                         iStopSeq_cnt++;
                                     }

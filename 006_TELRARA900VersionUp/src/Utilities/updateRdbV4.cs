@@ -3,6 +3,7 @@ using System.Collections;
 using System.Text;
 using System.IO;
 using TELRARA900VersionUp.Utilities.SystemUnit;
+using TELRARA900UtilityTool.Utility;
 
 namespace TELRARA900VersionUp.Utilities
 {
@@ -688,7 +689,7 @@ namespace TELRARA900VersionUp.Utilities
             catch (Npgsql.NpgsqlException pe)
             {
                 message += pe.Message;
-                switch (pe.Code)
+                switch ((pe as Npgsql.PostgresException)?.SqlState)
                 {
                     // 42P04 (duplicate_database) counts as success, so the tool can be run again
                     // over an existing install.
@@ -734,7 +735,7 @@ namespace TELRARA900VersionUp.Utilities
             catch (Npgsql.NpgsqlException pe)
             {
                 message += pe.Message;
-                switch (pe.Code)
+                switch ((pe as Npgsql.PostgresException)?.SqlState)
                 {
                     // 42710 (duplicate_object) means the role already exists. It counts as success
                     // so a rerun does not fail.
@@ -775,7 +776,7 @@ namespace TELRARA900VersionUp.Utilities
             catch (Npgsql.NpgsqlException pe)
             {
                 message += pe.Message;
-                switch (pe.Code)
+                switch ((pe as Npgsql.PostgresException)?.SqlState)
                 {
                     // Only the "object already exists" code is accepted. Any other server error
                     // returns false with its text in message.

@@ -5,6 +5,7 @@ using TELRARA900VersionUp.Utilities.DataTableUnit;
 using TELRARA900VersionUp.Utilities.DataBaseUnit;
 using TELRARA900VersionUp.Utilities.FileUnit;
 using TELRARA900VersionUp.Utilities.KMSUnit;
+using TELRARA900UtilityTool.Utility;
 
 namespace TELRARA900VersionUp.Utilities.SystemUnit
 {

@@ -3,7 +3,7 @@ using System.Net.NetworkInformation;
 using System.Data.Sql;
 using System.Data.SqlClient;
 using TELRARA900VersionUp.Utilities.DataBaseUnit;
-using TELRARA900VersionUp.Utilities.CommonUnit;
+using TELRARA900UtilityTool.Utility;
 using Npgsql;
 using TELRARA900VersionUp.Utilities;
 
@@ -191,9 +191,14 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
         /// <param name="brkMac">브로커 Mac</param>
         /// <param name="fmIp">얼굴매칭 IP</param>
         /// <param name="fmMac">얼굴매칭 Mac</param>
-        void easyServerInfoSave(string brkIp, string brkMac, string fmIp, string fmMac, bool mFlag)
+        public void easyServerInfoSave(string brkIp, string brkMac, string fmIp, string fmMac, bool mFlag)
         {
-            Utility.Instance.easyServerInfoSave(brkIp, brkMac, fmIp, fmMac, mFlag);
+            TELRARA900VersionUp.Properties.Settings.Default.BROKER_IPA = brkIp;
+            TELRARA900VersionUp.Properties.Settings.Default.BROKER_MAC = brkMac;
+            TELRARA900VersionUp.Properties.Settings.Default.FACEMATCH_IPA = fmIp;
+            TELRARA900VersionUp.Properties.Settings.Default.FACEMATCH_MAC = fmMac;
+            TELRARA900VersionUp.Properties.Settings.Default.MASTER_INSTALL = mFlag;
+            TELRARA900VersionUp.Properties.Settings.Default.Save();
         }
     }
 }
