@@ -321,6 +321,7 @@ namespace TELRARA900VersionUp
             if (!TELRARA900VersionUp.Utilities.SystemUnit.InstallStart.Instance.installTableSet(installTable, bMasterMode, mode, ref emsg))
             {
                 doingInformationWriteMain(TELRARA900VersionUp.Properties.Resources.stpMsg02005, string.Empty, emsg);
+                bProgUpdateResult = false;
                 return;
             }
 
