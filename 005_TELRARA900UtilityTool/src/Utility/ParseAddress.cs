@@ -126,6 +126,37 @@ namespace TELRARA900UtilityTool.Utility
 
             return result;
         }
+
+        /// <summary>
+        /// The reverse of macAddressSet for text: a MAC address of 12 hex digits, with or without
+        /// ':' or '-' separators, gives its 6 bytes as two uppercase hex digits each, e.g.
+        /// "00:1a:2b:3c:4d:5e" gives {"00","1A","2B","3C","4D","5E"}. Anything else returns false
+        /// and leaves macData unchanged.
+        /// </summary>
+        public bool macAddressGet(string macAddress, ref string[] macData)
+        {
+            bool result = false;
+            try
+            {
+                string wmacAddress = macAddress.Replace(":", "").Replace("-", "");
+                if (wmacAddress.Length == 12)
+                {
+                    string[] wmacData = new string[6];
+                    for (int i = 0; i < 6; i++)
+                    {
+                        wmacData[i] = string.Format("{0:X2}", Convert.ToByte(wmacAddress.Substring(i * 2, 2), 16));
+                    }
+                    macData = wmacData;
+                    result = true;
+                }
+            }
+            catch
+            {
+
+            }
+
+            return result;
+        }
         #endregion
     }
 }

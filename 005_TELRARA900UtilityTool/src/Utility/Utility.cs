@@ -105,6 +105,15 @@ namespace TELRARA900UtilityTool.Utility
             return bRet;
         }
 
+        /// <summary>
+        /// The broker and face-match server pair is usable when both IP addresses and both MAC
+        /// addresses (12 hex digits, as the node table holds them) are valid. No dialog is shown.
+        /// </summary>
+        public bool serverInfoCheck( string brkIp, string brkMac, string fmIp, string fmMac ) {
+            return ipV4AddressCheck( brkIp ) && macAddressCheck( brkMac, "", false )
+                && ipV4AddressCheck( fmIp ) && macAddressCheck( fmMac, "", false );
+        }
+
         #endregion
 
         #region MAC Address Check
@@ -203,6 +212,28 @@ namespace TELRARA900UtilityTool.Utility
                         break;
                     }
                 }
+            }
+            return b1;
+        }
+
+        // ------------------------------------------------------------
+        // input character check ( 16進数、小文字に対応 )
+        // ------------------------------------------------------------
+        public string charCheck16Low( string input ) {
+            // As charCheck16, but lower-cased: "0A:ff" gives "0aff". No hex characters gives null.
+            string b1 = charCheck16( input );
+            return b1 == null ? null : b1.ToLower();
+        }
+
+        // ------------------------------------------------------------
+        // input character check ( IPアドレス入力: 10進数と '.' )
+        // ------------------------------------------------------------
+        public string charCheckIp( string input ) {
+            // Keeps the digits and dots only, so "192.168.a1.2 " gives "192.168.1.2". Input with
+            // neither returns null.
+            string b1 = null;
+            foreach( char x in input ) {
+                if( ( '0' <= x && x <= '9' ) || x == '.' ) b1 += x.ToString();
             }
             return b1;
         }

@@ -2,8 +2,14 @@ using System;
 using System.Data;
 using System.IO;
 using System.Text;
+#if CYDERIO
+// Built into 001 too, with 001's own file and table helpers.
+using CydeRio.Utilities.FileUnit;
+using xCommonTable = CydeRio.Utilities.DataTableUnit.DTableCommon;
+#else
 using TELRARA900VersionUp.Utilities.DataTableUnit;
 using TELRARA900VersionUp.Utilities.FileUnit;
+#endif
 using TELRARA900UtilityTool.Utility;
 
 namespace TELRARA900Startup.Utilities.SystemUnit

@@ -1,4 +1,9 @@
+#if CYDERIO
+// Built into 001 too, with 001's own FileUtility.
+using CydeRio.Utilities.FileUnit;
+#else
 using TELRARA900VersionUp.Utilities.FileUnit;
+#endif
 using System;
 using System.ServiceProcess;
 using System.Diagnostics;

@@ -4,7 +4,13 @@ using System.Text;
 using System.IO;
 using System.Net;
 using System.Windows;
+#if CYDERIO
+// Built into 001 too, with 001's own Base64Codec and JsonForS2Camera.
+using CydeRio.Utilities.CodecUnit;
+using CydeRio.Utilities.ProtocolUnit;
+#else
 using TELRARA900UtilityTool.Utility.CodecUnit;
+#endif
 
 namespace TELRARA900UtilityTool.Utility.ProtocolUnit
 {
@@ -588,6 +594,16 @@ namespace TELRARA900UtilityTool.Utility.ProtocolUnit
         }
 
 
+        /// <summary>
+        /// X265 models run the face application under an install id as uniS2 models do, so their
+        /// face data is read through the same application request.
+        /// </summary>
+        public string GetFaceDataX265(string strUser, string strPassword, string strIpAddr, string strPortno, string strInstallId, ref string strErrCode)
+        {
+            return GetFaceDataS2(strUser, strPassword, strIpAddr, strPortno, strInstallId, ref strErrCode);
+        }
+
+
         public string GetFaceData(string strUser, string strPassword, string strIpAddr, string strPortno, ref string strErrCode)
         {
             string strRet = "";
@@ -750,6 +766,18 @@ namespace TELRARA900UtilityTool.Utility.ProtocolUnit
             }
 
             return strRet;
+        }
+
+        /// <summary>
+        /// X265 models take their face settings through the same application request as uniS2,
+        /// addressed by the install id last read or set.
+        /// </summary>
+        public string SetFaceDataX265(string strUser, string strPassword, string strIpAddr, string strPortno, string strFaceDet,
+                            string strFaceServIP, string strFaceServPort, string strFaceThumbService,
+                            string strFaceDetSense, string strFaceAlgoId, string strFaceThumbQuality, ref string emsg)
+        {
+            return SetFaceDataS2(strUser, strPassword, strIpAddr, strPortno, strFaceDet, strFaceServIP, strFaceServPort,
+                                 strFaceThumbService, strFaceDetSense, strFaceAlgoId, strFaceThumbQuality, ref emsg);
         }
 
         private string s2FaceParameterSet(string strFaceDet, string strFaceServIP, string strFaceServPort, string strFaceThumbService,
