@@ -6,7 +6,8 @@ using System.IO;
 using System.ServiceProcess;
 using System.Threading;
 using CydeRio.Utilities;
-using CydeRio.Utilities.SystemUnit;
+using TELRARA900UtilityTool.Utility;
+using TELRARA900UtilityTool.Utility.ProcessUnit;
 using CydeRio.SubWindows;
 
 namespace CydeRio.PageView

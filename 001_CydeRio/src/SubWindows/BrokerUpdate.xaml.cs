@@ -5,7 +5,8 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using CydeRio.Utilities;
-using CydeRio.Utilities.SystemUnit;
+using TELRARA900UtilityTool.Utility;
+using TELRARA900Startup.Utilities.SystemUnit;
 using CydeRio.Utilities.DataBaseUnit;
 using CydeRio.Utilities.DataTableUnit;
 using CydeRio.Utilities.ProtocolUnit;
@@ -768,7 +769,7 @@ namespace CydeRio.SubWindows
             threadStatus = false;
             try
             {
-                mac = MacGet.Instance.getMacAddress(itemIpa);
+                mac = TELRARA900UtilityTool.Utility.MacGet.Instance.getMacAddress(itemIpa);
                 string chkMac = string.Empty;
                 if (ParseAddress.Instance.macAddressSet(mac, ref chkMac))
                 {

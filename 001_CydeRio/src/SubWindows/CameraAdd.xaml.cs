@@ -11,7 +11,8 @@ using System.IO;
 using System.Windows.Controls.Primitives;
 
 using CydeRio.Utilities;
-using CydeRio.Utilities.SystemUnit;
+using TELRARA900UtilityTool.Utility;
+using TELRARA900UtilityTool.Utility.ProtocolUnit;
 using CydeRio.Utilities.ProtocolUnit;
 using CydeRio.Utilities.DataBaseUnit;
 

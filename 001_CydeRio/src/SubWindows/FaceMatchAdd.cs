@@ -10,7 +10,7 @@ using CydeRio.Utilities;
 using CydeRio.Utilities.DataBaseUnit;
 using CydeRio.Utilities.DataTableUnit;
 using CydeRio.Utilities.ProtocolUnit;
-using CydeRio.Utilities.SystemUnit;
+using TELRARA900UtilityTool.Utility;
 
 using CydeRio.Properties;
 
@@ -1280,7 +1280,7 @@ namespace CydeRio.SubWindows
             try
             {
                 // MacGetクラスのgetMacAddressメソッドを呼び出す
-                mac = MacGet.Instance.getMacAddress(ipa);
+                mac = TELRARA900UtilityTool.Utility.MacGet.Instance.getMacAddress(ipa);
 
                 // 帰ってきたMacアドレスをStringに変換する （ex.uint8_t mac[6] = {0x98, 0xD3, 0x31, 0xFC, 0x3A, 0x5E} -> "98d331fc3a5e"）
                 string strMac12 = string.Empty;

@@ -36,7 +36,7 @@ namespace CydeRio.SubWindows
         {
             string strmac = txtMacAddress.Text;
 
-            if (CydeRio.Utilities.Utility.Instance.macAddressCheck(strmac, ":"))
+            if (TELRARA900UtilityTool.Utility.Utility.Instance.macAddressCheck(strmac, ":"))
             {
                 // This drops the separators, so "00:1A:2B:3C:4D:5E" becomes "001A2B3C4D5E". The
                 // offsets assume two-digit groups starting at every third character.
@@ -69,8 +69,8 @@ namespace CydeRio.SubWindows
             string err = string.Empty;
 
             // IPアドレスの変換ができない場合はエラー終了
-            if (!CydeRio.Utilities.Utility.Instance.ipV4AddressCheck(ip) ||
-               !CydeRio.Utilities.SystemUnit.ParseAddress.Instance.ipAddressGet(ip, ref ipaddress))
+            if (!TELRARA900UtilityTool.Utility.Utility.Instance.ipV4AddressCheck(ip) ||
+               !TELRARA900UtilityTool.Utility.ParseAddress.Instance.ipAddressGet(ip, ref ipaddress))
             {
                 // An unparsable address ends the search without a message and leaves txtMacAddress
                 // unchanged.
@@ -100,7 +100,7 @@ namespace CydeRio.SubWindows
             if (threadStatus)
             {
                 string safemac = string.Empty;
-                if (CydeRio.Utilities.SystemUnit.ParseAddress.Instance.macAddressSet(macAddress, ref safemac))
+                if (TELRARA900UtilityTool.Utility.ParseAddress.Instance.macAddressSet(macAddress, ref safemac))
                 {
                     // アドレスを文字列に設定する
                     txtMacAddress.Text = safemac.Substring(0, 2) + ':' + safemac.Substring(2, 2) + ':' +
@@ -128,10 +128,10 @@ namespace CydeRio.SubWindows
             // Mac取得
             try
             {
-                getMacAddress = CydeRio.Utilities.SystemUnit.MacGet.Instance.getMacAddress(ip);
+                getMacAddress = TELRARA900UtilityTool.Utility.MacGet.Instance.getMacAddress(ip);
 
                 string safemac = string.Empty;
-                if (CydeRio.Utilities.SystemUnit.ParseAddress.Instance.macAddressSet(getMacAddress, ref safemac))
+                if (TELRARA900UtilityTool.Utility.ParseAddress.Instance.macAddressSet(getMacAddress, ref safemac))
                 {
                     // A result of twelve zero digits leaves threadStatus false and is reported as
                     // not found.

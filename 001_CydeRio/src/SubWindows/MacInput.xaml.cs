@@ -28,7 +28,7 @@ namespace CydeRio.SubWindows
 
             // The check is given no separator, which matches the bare hex digits this box takes,
             // up to its MaxLength of 12.
-            if (!CydeRio.Utilities.Utility.Instance.macAddressCheck(_inputData,string.Empty))
+            if (!TELRARA900UtilityTool.Utility.Utility.Instance.macAddressCheck(_inputData,string.Empty))
             {
                 txtMacAddress.Focus();
                 return;
@@ -48,7 +48,7 @@ namespace CydeRio.SubWindows
             if (!string.IsNullOrEmpty(txtbx.Text))
             {
                 // 文字チェック実施
-                freeWordChk = CydeRio.Utilities.Utility.Instance.charCheck16(txtbx.Text);  //16進文字
+                freeWordChk = TELRARA900UtilityTool.Utility.Utility.Instance.charCheck16(txtbx.Text);  //16進文字
 
                 if (!string.IsNullOrEmpty(freeWordChk))
                 {

@@ -78,7 +78,7 @@ namespace CydeRio.SubWindows
             _ipAddress = this.selIpAddress;
 
             // Mac Address CHECCK
-            if (CydeRio.Utilities.Utility.Instance.macAddressCheck(_macAddress, string.Empty))
+            if (TELRARA900UtilityTool.Utility.Utility.Instance.macAddressCheck(_macAddress, string.Empty))
             {
                 _macGetStatus = 1;
                 this.Close();
@@ -138,15 +138,15 @@ namespace CydeRio.SubWindows
             string err = string.Empty;
 
             // IPアドレスの変換ができない場合はエラー終了
-            if (!CydeRio.Utilities.Utility.Instance.ipV4AddressCheck(startIpa) ||
-               !CydeRio.Utilities.SystemUnit.ParseAddress.Instance.ipAddressGet(startIpa, ref ipasttA))
+            if (!TELRARA900UtilityTool.Utility.Utility.Instance.ipV4AddressCheck(startIpa) ||
+               !TELRARA900UtilityTool.Utility.ParseAddress.Instance.ipAddressGet(startIpa, ref ipasttA))
             {
                 return;
             }
 
             // IPアドレスの変換ができない場合はエラー終了
-            if (!CydeRio.Utilities.Utility.Instance.ipV4AddressCheck(endIpa) ||
-               !CydeRio.Utilities.SystemUnit.ParseAddress.Instance.ipAddressGet(endIpa, ref ipaendA))
+            if (!TELRARA900UtilityTool.Utility.Utility.Instance.ipV4AddressCheck(endIpa) ||
+               !TELRARA900UtilityTool.Utility.ParseAddress.Instance.ipAddressGet(endIpa, ref ipaendA))
             {
                 return;
             }
@@ -177,7 +177,7 @@ namespace CydeRio.SubWindows
             while (true)
             {
                 // If formatting fails, that address is skipped but the loop still advances.
-                if (CydeRio.Utilities.SystemUnit.ParseAddress.Instance.ipAddressSet(rotateAddress, ref getAddress))
+                if (TELRARA900UtilityTool.Utility.ParseAddress.Instance.ipAddressSet(rotateAddress, ref getAddress))
                 {
                     object[] args = new object[]{
                         getAddress,
@@ -203,7 +203,7 @@ namespace CydeRio.SubWindows
                     if (threadStatus)
                     {
                         string safemac = string.Empty;
-                        if (CydeRio.Utilities.SystemUnit.ParseAddress.Instance.macAddressSet(macAddress, ref safemac))
+                        if (TELRARA900UtilityTool.Utility.ParseAddress.Instance.macAddressSet(macAddress, ref safemac))
                         {
                             MacAddressTable.Instance.macTableAdd(MainWindow.macTable, safemac, getAddress);
                         }
@@ -244,10 +244,10 @@ namespace CydeRio.SubWindows
             // Mac取得
             try
             {
-                getMacAddress = CydeRio.Utilities.SystemUnit.MacGet.Instance.getMacAddress(ip);
+                getMacAddress = TELRARA900UtilityTool.Utility.MacGet.Instance.getMacAddress(ip);
 
                 string safemac = string.Empty;
-                if (CydeRio.Utilities.SystemUnit.ParseAddress.Instance.macAddressSet(getMacAddress, ref safemac))
+                if (TELRARA900UtilityTool.Utility.ParseAddress.Instance.macAddressSet(getMacAddress, ref safemac))
                 {
                     // A result of twelve zero digits counts as not found.
                     if (safemac != "000000000000")

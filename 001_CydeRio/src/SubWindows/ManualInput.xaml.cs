@@ -22,7 +22,7 @@ namespace CydeRio.SubWindows
             // another way. Only valid input closes it from here.
             _inputData = txtIpAddress.Text;
 
-            if (!CydeRio.Utilities.Utility.Instance.ipV4AddressCheck(_inputData))
+            if (!TELRARA900UtilityTool.Utility.Utility.Instance.ipV4AddressCheck(_inputData))
             {
                 txtIpAddress.Focus();
                 return;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using CydeRio.Properties;
 using CydeRio.Utilities;
-using CydeRio.Utilities.SystemUnit;
+using TELRARA900UtilityTool.Utility;
 using CydeRio.Utilities.DataBaseUnit;
 
 namespace CydeRio.SubWindows
@@ -991,7 +991,7 @@ namespace CydeRio.SubWindows
 
             try
             {
-                macByte = Utilities.SystemUnit.MacGet.Instance.getMacAddress(ipa);
+                macByte = TELRARA900UtilityTool.Utility.MacGet.Instance.getMacAddress(ipa);
                 string mac = string.Empty;
                 // An all-zero address counts as failure, so threadStatus stays false and
                 // macSearchSub returns an empty string.

@@ -5,6 +5,7 @@ using System.Windows.Media.Animation;
 
 
 using CydeRio.Utilities;
+using TELRARA900UtilityTool.Utility;
 
 namespace CydeRio.UserControls
 {

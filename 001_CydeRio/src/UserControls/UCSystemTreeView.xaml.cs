@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CydeRio.Commons;
 using CydeRio.Utilities;
 
 namespace CydeRio.UserControls

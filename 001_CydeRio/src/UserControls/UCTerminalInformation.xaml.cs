@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using CydeRio.Commons;
+using TELRARA900UtilityTool.Utility;
 using CydeRio.Utilities;
 
 namespace CydeRio.UserControls

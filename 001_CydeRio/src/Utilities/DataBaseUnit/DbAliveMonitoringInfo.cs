@@ -2,7 +2,7 @@ using Npgsql;
 using System;
 using System.Windows;
 using CydeRio.Properties;
-using CydeRio.Utilities.CommonUnit;
+using TELRARA900UtilityTool.Utility;
 
 namespace CydeRio.Utilities.DataBaseUnit
 {

@@ -1,6 +1,6 @@
 using Npgsql;
 using System;
-using CydeRio.Utilities.CommonUnit;
+using TELRARA900UtilityTool.Utility;
 
 namespace CydeRio.Utilities.DataBaseUnit
 {

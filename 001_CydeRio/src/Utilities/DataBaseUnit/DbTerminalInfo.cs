@@ -1,5 +1,5 @@
 using Npgsql;
-using CydeRio.Utilities.CommonUnit;
+using TELRARA900UtilityTool.Utility;
 using CydeRio.Properties;
 
 using System;

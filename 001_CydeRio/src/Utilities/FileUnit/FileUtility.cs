@@ -123,6 +123,15 @@ namespace CydeRio.Utilities.FileUnit
             string strRtn = System.IO.Directory.GetCurrentDirectory();
             return strRtn;
         }
+
+        /// <summary>
+        /// カレントの親ディレクトリ取得
+        /// </summary> 
+        public string ParentDirectoryGet()
+        {
+            string strRtn = System.IO.Directory.GetParent(System.IO.Directory.GetCurrentDirectory()).ToString();
+            return strRtn;
+        }
         
         /// <summary>
         /// パスからファイル名取得

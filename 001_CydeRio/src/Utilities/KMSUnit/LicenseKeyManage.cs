@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DS_Common;
-using DS_Common.Enums;
-using DS_Common.Secure;
+using TELRARA900UtilityTool.Utility;
 using Microsoft.Win32;
 using System.Security.Cryptography;
 using System.Net.NetworkInformation;
@@ -268,7 +266,7 @@ namespace CydeRio.Utilities.KMSUnit
                         return item;
                     }
                 }
-                return null;
+                return new RegistKeyInfoMain();
             }
         }
 

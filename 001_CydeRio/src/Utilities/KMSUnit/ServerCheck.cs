@@ -4,6 +4,7 @@ namespace CydeRio.Utilities.KMSUnit
     using System.Data;
     using System.Linq;
     using CydeRio.Utilities.ProtocolUnit;
+    using TELRARA900UtilityTool.Utility;
 
     /// <summary>
     /// Shared checks for server and camera registration. The mismatch codes from 0x0001 to 0x0020

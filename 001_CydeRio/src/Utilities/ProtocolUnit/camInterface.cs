@@ -2,7 +2,8 @@ namespace CydeRio.Utilities.ProtocolUnit
 {
     using System;
     using System.IO;
-    using CydeRio.Define;
+    using TELRARA900UtilityTool.Utility;
+    using TELRARA900UtilityTool.Utility.ProtocolUnit;
     using CydeRio.Utilities.FileUnit;
 
     /// <summary>
