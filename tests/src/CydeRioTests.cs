@@ -1,0 +1,160 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using Npgsql;
+using Xunit;
+
+namespace TELRARA900.Tests
+{
+    // 001's dialogs are WPF windows; these reach the non-UI classes they call, by reflection as the
+    // dialogs reach their singletons. The DB classes that name MessageBox (alive_monitoring_info
+    // writes, parameter_info updates) cannot run under Mono and are not called here.
+    public class CydeRioTests
+    {
+        static object Instance(string type)
+        {
+            return Type.GetType("CydeRio." + type + ", CydeRio", true).GetProperty("Instance").GetValue(null);
+        }
+
+        static object Call(object target, string method, object[] args)
+        {
+            MethodInfo m = target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            return m.Invoke(target, args);
+        }
+
+        static string Res(string key)
+        {
+            return (string)Type.GetType("CydeRio.Properties.Resources, CydeRio", true).GetProperty(key).GetValue(null);
+        }
+
+        static object Scalar(string sql)
+        {
+            using (var conn = new NpgsqlConnection("Server=127.0.0.1;Port=5432;User Id=BRK_USER;Database=BRK;"))
+            {
+                conn.Open();
+                using (var cmd = new NpgsqlCommand(sql, conn)) return cmd.ExecuteScalar();
+            }
+        }
+
+        // The connection CameraAdd and TerminalAdd open on the broker.
+        static NpgsqlConnection Brk()
+        {
+            object[] a = { "127.0.0.1", "BRK", null, true };
+            Assert.True((bool)Call(Instance("Utilities.DataBaseUnit.DbConnect"), "ConnectPostgre", a));
+            return (NpgsqlConnection)a[2];
+        }
+
+        [Fact]
+        public void Camera_registration_writes_camera_info_and_its_link_to_the_face_match_server()
+        {
+            TestEnv.Sql("BRK", "DELETE FROM camera_info; DELETE FROM server_linked_camera_info; DELETE FROM alive_monitoring_info; " +
+                "INSERT INTO alive_monitoring_info (ip_address, port, node_type, node_no, delete_flg) VALUES ('127.0.0.1', '80', 1, 1, 0)");
+            long aid = (long)Scalar("SELECT alive_monitoring_info_id FROM alive_monitoring_info");
+            using (NpgsqlConnection conn = Brk())
+            {
+                object[] cam = { conn, 0L, "{B0000000-0000-0000-0000-001A2B3C4D5E}", "001A2B3C4D5E", "127.0.0.1", "80", "admin", "pw", -1L, "" };
+                Assert.True((bool)Call(Instance("Utilities.DataBaseUnit.DbCameraInfo"), "cameraInfoInsert", cam), (string)cam[9]);
+                object[] link = { conn, aid, cam[8], "" };
+                Assert.True((bool)Call(Instance("Utilities.DataBaseUnit.DbCameraInfoLink"), "cameraInfoLinkInsert", link), (string)link[3]);
+            }
+            Assert.Equal("001A2B3C4D5E|127.0.0.1|true", Scalar("SELECT mac_address || '|' || ip_address || '|' || (camera_id = camera_info_id) FROM camera_info WHERE delete_flg = 0"));
+            Assert.Equal(1L, Scalar("SELECT count(*) FROM server_linked_camera_info s JOIN camera_info c USING (camera_info_id) " +
+                "WHERE s.alive_monitoring_info_id = " + aid + " AND s.delete_flg = 0"));
+        }
+
+        [Fact]
+        public void Terminal_registration_stores_the_MAC_or_the_host_as_its_type_needs()
+        {
+            TestEnv.Sql("BRK", "DELETE FROM terminal_info");
+            object db = Instance("Utilities.DataBaseUnit.DbTerminalInfo");
+            using (NpgsqlConnection conn = Brk())
+            {
+                // desk terminal (ASM970 V1.1): by MAC; center terminal (ASC970): by host and port
+                Assert.True((bool)Call(db, "terminalInfoInsert", new object[] { conn, "970110000", "001A2B3C4D5E", "desk's", "", "", "0", "0", "" }));
+                Assert.True((bool)Call(db, "terminalInfoInsert", new object[] { conn, "970110001", "", "center", "127.0.0.1", "1818", "1", "0", "" }));
+            }
+            Assert.Equal("970110000,001A2B3C4D5E,desk's,;970110001,,center,127.0.0.1:1818", Scalar(
+                "SELECT string_agg(type || ',' || coalesce(mac_address, '') || ',' || remarks || ',' || coalesce(host || ':' || port, ''), ';' ORDER BY type) " +
+                "FROM terminal_info WHERE delete_flg = 0"));
+        }
+
+        // FaceMatchAdd deletes the node it has just added when the new server's parameter_info
+        // cannot be written; the open failure is the part of that write that runs under Mono.
+        [Fact]
+        public void Face_match_server_parameter_write_reports_a_server_it_cannot_reach()
+        {
+            object[] a = { "", "127.0.0.1", "001A2B3C4D5E", 1L, "127.0.0.1", "001A2B3C4D5F", 2L, (short)1, "" };
+            Assert.False((bool)Call(Instance("Utilities.DataBaseUnit.DbParameterInfo"), "parameterInfoUpdateForFaceMatch", a));
+            Assert.StartsWith(Res("dmsg0201") + Environment.NewLine, (string)a[8]);
+        }
+
+        // The limits CameraAdd's server rests on: 200 cameras in all, 20 on one face-match server.
+        [Fact]
+        public void Camera_count_limit_refuses_the_201st_camera_and_the_21st_on_one_server()
+        {
+            var nodes = new DataTable();
+            nodes.Columns.Add("IPA", typeof(string));
+            nodes.Columns.Add("AliveID", typeof(long));
+            nodes.Columns.Add("NodeType", typeof(short));
+            nodes.Rows.Add("127.0.0.1", 1L, (short)0);
+            nodes.Rows.Add("127.0.0.1", 2L, (short)1);
+            var cams = new DataTable();
+            cams.Columns.Add("AliveID", typeof(long));
+            object check = Instance("Utilities.KMSUnit.ServerCheck");
+            Func<string, object[]> args = ip => new object[] { nodes, cams, null, ip, "" };
+            for (int i = 0; i < 19; i++) cams.Rows.Add(2L);
+            Assert.True((bool)Call(check, "RegistCameraNumberCheck", args("127.0.0.1")));
+            object[] a = args("127.0.0.9");
+            Assert.False((bool)Call(check, "RegistCameraNumberCheck", a));
+            Assert.Equal(Res("dmsg4228") + Environment.NewLine + Res("dmsg6021"), a[4]);
+            cams.Rows.Add(2L);
+            Assert.False((bool)Call(check, "RegistCameraNumberCheck", args("127.0.0.1")));
+            cams.Rows.RemoveAt(0);
+            for (int i = 0; i < 181; i++) cams.Rows.Add(3L);
+            a = args("127.0.0.1");
+            Assert.False((bool)Call(check, "RegistCameraNumberCheck", a));
+            Assert.Equal(Res("dmsg4228"), a[4]);
+        }
+
+        [Fact]
+        public void Dialog_checks_refuse_a_bad_IP_a_bad_MAC_and_an_empty_field()
+        {
+            object cam = Instance("Utilities.ProtocolUnit.camInterface");
+            object[] a = { "192.168.0.255", "80", "admin", "pw", "" };
+            Assert.False((bool)Call(cam, "cameraConnectParameterCheck", a));
+            a = new object[] { "192.168.0.10", "80", "", "pw", "" };
+            Assert.False((bool)Call(cam, "cameraConnectParameterCheck", a));
+            Assert.Equal(Res("dmsg4203"), a[4]);
+            a = new object[] { "192.168.0.10", "80", "admin", "", "" };
+            Assert.False((bool)Call(cam, "cameraConnectParameterCheck", a));
+            Assert.Equal(Res("dmsg4204"), a[4]);
+            Assert.True((bool)Call(cam, "cameraConnectParameterCheck", new object[] { "192.168.0.10", "80", "admin", "pw", "" }));
+
+            // the IP box filter, the Genetec GUID block from the MAC, the face-match pre-check
+            object util = Type.GetType("TELRARA900UtilityTool.Utility.Utility, CydeRio", true).GetProperty("Instance").GetValue(null);
+            Assert.Equal("192.168.1.2", Call(util, "charCheckIp", new object[] { "192.168.a1.2 " }));
+            Assert.Null(Call(util, "charCheckIp", new object[] { "abc" }));
+            Assert.Equal("001a2b", Call(util, "charCheck16Low", new object[] { "00:1A:2b:xz" }));
+            Assert.False((bool)Call(util, "serverInfoCheck", new object[] { "127.0.0.1.5", "001A2B3C4D5E", "127.0.0.1", "001A2B3C4D5F" }));
+            object parse = Type.GetType("TELRARA900UtilityTool.Utility.ParseAddress, CydeRio", true).GetProperty("Instance").GetValue(null);
+            object[] m = { "00:1a:2b:3c:4d:5e", new string[6] };
+            Assert.True((bool)Call(parse, "macAddressGet", m));
+            Assert.Equal(new[] { "00", "1A", "2B", "3C", "4D", "5E" }, m[1]);
+            Assert.False((bool)Call(parse, "macAddressGet", new object[] { "00:1a:2b:3c:4d", new string[6] }));
+            Assert.False((bool)Call(parse, "macAddressGet", new object[] { "00:1a:2b:3c:4d:zz", new string[6] }));
+        }
+
+        [Fact]
+        public void Licence_confirmation_refuses_a_key_failing_its_checksum_and_any_key_not_made_for_this_PC()
+        {
+            object kms = Instance("Utilities.KMSUnit.LicenseKeyManage");
+            // digits 8-9 are less than the sum of the last six
+            Assert.False((bool)Call(kms, "GetCheckRegistKeyInfo", new object[] { "1234567801999999", "", "", "", "" }));
+            Assert.False((bool)Call(kms, "GetCheckRegistKeyInfo", new object[] { "12345678", "", "", "", "" }));
+            object[] a = { "1234567899000000", "", "", "", "" };
+            Assert.True((bool)Call(kms, "GetCheckRegistKeyInfo", a));
+            Assert.False((bool)Call(kms, "CheckRegistKeyIntegrity", new object[] { a[2], a[4], false, 0, "" }));
+        }
+    }
+}
