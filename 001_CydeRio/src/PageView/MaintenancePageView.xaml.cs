@@ -1138,7 +1138,7 @@ namespace CydeRio.PageView
             {
                 Console.WriteLine("processStop(" + procname + "): " + ex.Message);
                 MessageBox.Show(
-                    Properties.Resources.dmsg9201 + Environment.NewLine + procname + ": " + ex.Message,
+                    Properties.Resources.dmsg9202 + Environment.NewLine + procname + ": " + ex.Message,
                     Properties.Resources.dmsg0030,
                     MessageBoxButton.OK,
                     MessageBoxImage.Exclamation);

@@ -449,7 +449,7 @@ namespace CydeRio.SubWindows
             {
                 bRes = false;
 
-                DtNodeErrorTable.Instance.nodeErrorTableAdd(errtbl, brokerId);
+                DtNodeErrorTable.Instance.nodeErrorTableAdd(errtbl, faceId);
             }
             //----alive monitoring info update(for face_matching)----
 

@@ -1233,7 +1233,7 @@ namespace CydeRio.SubWindows
             }
             else if (bX265Camera)
             {
-                saveBuf = SetFaceDataSub(camUser, camPassword, cameraIPA, portNo,
+                saveBuf = SetFaceDataX265Sub(camUser, camPassword, cameraIPA, portNo,
                                          strFaceDet, strFaceServIP, strFaceServPort, faceThumbService, faceDetSense, faceAlgoId, faceThumbQuality,
                                          ref errCode);
             }

@@ -65,7 +65,7 @@ namespace CydeRio.SubWindows
                     DataRow setLicRow = licListTable.NewRow();
                     setLicRow["RegKey"] = regKey;
                     LicenseKeyManage.Instance.GetProductNoFromModelCode(tmpHostID, ref tmpModelName);
-                    setLicRow["ModelName"] = stsMsg;
+                    setLicRow["ModelName"] = tmpModelName;
 
                     licListTable.Rows.Add(setLicRow);
                 }

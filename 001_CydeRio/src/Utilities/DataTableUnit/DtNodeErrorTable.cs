@@ -28,7 +28,6 @@ namespace CydeRio.Utilities.DataTableUnit
         //-------------------------------------------------------------------------------------
         public void nodeErrorTableRegist(DataTable dTable)
         {
-            dTable = new DataTable();
             dTable.Columns.Add("AliveID", typeof(Int64));
 
             nodeErrorTableInit(dTable);
