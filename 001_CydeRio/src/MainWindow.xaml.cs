@@ -5,6 +5,11 @@ using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
+using System.Collections.Generic;
+
+using CydeRio.SubWindows;
+using CydeRio.Utilities.DataTableUnit;
+using CydeRio.Utilities.KMSUnit;
 
 namespace CydeRio
 {
@@ -82,6 +87,10 @@ namespace CydeRio
 
             // 「コントロール移動管理」追加（2017/3/29）
             tabCurrentNo = 0;
+
+            // 「MACアドレス検索機能を実装」: the table MacSellect lists its search results in
+            macTable = new DataTable();
+            MacAddressTable.Instance.macTableRegist(macTable);
         }
         #endregion
 
@@ -91,6 +100,20 @@ namespace CydeRio
         {
             // Ends the whole process at once with code 0 rather than only closing this window.
             Environment.Exit(0);
+        }
+        #endregion
+
+        #region 機能名 :「ライセンス確認」
+        /// <summary>
+        /// Shows the licence keys saved on this PC (LicenseKeyManage.readSetting) in LicenseConfirm.
+        /// </summary>
+        private void btnLicenseConfirm_Click(object sender, RoutedEventArgs e)
+        {
+            List<string> licList = LicenseKeyManage.Instance.readSetting();
+            if (licList != null)
+            {
+                new LicenseConfirm(licList) { Owner = this }.ShowDialog();
+            }
         }
         #endregion
 
