@@ -163,5 +163,30 @@ namespace CydeRio.Utilities.DataBaseUnit
 
             return isSuccess;
         }
+
+        /// <summary>
+        /// Reads the non-deleted cameras, each with the alive_monitoring_info_id of the server it is
+        /// linked to in server_linked_camera_info (-1 when none), ordered by GUID. Callers read the
+        /// columns by position in the order listed here and close the reader.
+        /// </summary>
+        public bool cameraInfoGet(NpgsqlConnection conn, ref NpgsqlDataReader dr, ref string emsg)
+        {
+            bool ret = false;
+            string sql = "SELECT c.camera_info_id, c.guid, c.mac_address, c.ip_address, c.port, c.camera_user, c.camera_password, "
+                       + "COALESCE((SELECT MAX(s.alive_monitoring_info_id) FROM server_linked_camera_info s "
+                       + "WHERE s.camera_info_id = c.camera_info_id AND s.delete_flg = 0), -1) "
+                       + "FROM camera_info c WHERE c.delete_flg = 0 ORDER BY c.guid ASC;";
+            try
+            {
+                NpgsqlCommand cmd = new NpgsqlCommand(sql, conn);
+                dr = cmd.ExecuteReader();
+                ret = true;
+            }
+            catch (Exception ex)
+            {
+                emsg = "camera_info: " + ex.Message;
+            }
+            return ret;
+        }
     }
 }
