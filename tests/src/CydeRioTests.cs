@@ -156,5 +156,41 @@ namespace TELRARA900.Tests
             Assert.True((bool)Call(kms, "GetCheckRegistKeyInfo", a));
             Assert.False((bool)Call(kms, "CheckRegistKeyIntegrity", new object[] { a[2], a[4], false, 0, "" }));
         }
+
+        // The server-configuration page's tables from BRK, which the tree and the dialogs read.
+        [Fact]
+        public void System_tables_read_from_BRK_put_each_camera_under_its_server()
+        {
+            TestEnv.Sql("BRK", "DELETE FROM camera_info; DELETE FROM server_linked_camera_info; DELETE FROM alive_monitoring_info; DELETE FROM terminal_info; " +
+                "INSERT INTO alive_monitoring_info (alive_monitoring_info_id, ip_address, port, node_type, node_no, delete_flg) " +
+                "VALUES (1, '127.0.0.1', '80', 0, 0, 0), (2, '127.0.0.2', '80', 1, 1, 0), (3, '127.0.0.3', '80', 1, 2, 1); " +
+                "INSERT INTO camera_info (camera_info_id, guid, mac_address, ip_address, port, camera_user, camera_password, delete_flg) " +
+                "VALUES (10, 'a', '001A2B3C4D5E', '127.0.0.10', '80', 'u', 'p', 0), (11, 'b', '001A2B3C4D5F', '127.0.0.11', '80', 'u', 'p', 0), (12, 'c', '', '', '', '', '', 1); " +
+                "INSERT INTO server_linked_camera_info (alive_monitoring_info_id, camera_info_id, delete_flg) VALUES (2, 10, 0), (2, 11, 1); " +
+                "INSERT INTO terminal_info (type, host, port, remarks) VALUES ('970110001', '127.0.0.20', '1818', 'center'); " +
+                "UPDATE parameter_info SET value = '001A2B3C4D60' WHERE key1 = 'server' AND key2 = 'mac_address'");
+            DataTable node = new DataTable(), cam = new DataTable(), term = new DataTable();
+            object tables = Instance("Utilities.DataTableUnit.DtSystemTable");
+            Call(tables, "systemTableRegist", new object[] { node, cam, term });
+            object[] a = { "127.0.0.1", node, cam, term, "", "" };
+            Assert.True((bool)Call(tables, "systemTableLoad", a), (string)a[5]);
+            Assert.Equal("1:0,2:1", string.Join(",", node.Rows.Cast<DataRow>().Select(r => r["AliveID"] + ":" + r["NodeType"])));
+            Assert.Equal("10:2,11:-1", string.Join(",", cam.Rows.Cast<DataRow>().Select(r => r["CamInfoId"] + ":" + r["AliveId"])));
+            Assert.Equal("970110001|127.0.0.20||center", string.Join("|", term.Rows[0]["Type"], term.Rows[0]["Host"], term.Rows[0]["Mac"], term.Rows[0]["Remarks"]));
+            Assert.Equal("001A2B3C4D60", a[4]);
+        }
+
+        // BrokerUpdate and FaceMatchAdd record the nodes they failed to update in a clone of the
+        // page's error table.
+        [Fact]
+        public void Node_error_table_registered_for_the_dialogs_records_a_failed_node()
+        {
+            var errors = new DataTable();
+            object err = Instance("Utilities.DataTableUnit.DtNodeErrorTable");
+            Call(err, "nodeErrorTableRegist", new object[] { errors });
+            DataTable clone = errors.Clone();
+            Assert.True((bool)Call(err, "nodeErrorTableAdd", new object[] { clone, 5L }));
+            Assert.True((bool)Call(err, "nodeErrorCheck", new object[] { clone, 5L }));
+        }
     }
 }
