@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Npgsql;
 using Xunit;
+using static TELRARA900.Tests.TestEnv;
 
 namespace TELRARA900.Tests
 {
@@ -15,12 +16,6 @@ namespace TELRARA900.Tests
         static object Instance(string type)
         {
             return Type.GetType("CydeRio." + type + ", CydeRio", true).GetProperty("Instance").GetValue(null);
-        }
-
-        static object Call(object target, string method, object[] args)
-        {
-            MethodInfo m = target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length);
-            return m.Invoke(target, args);
         }
 
         static string Res(string key)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Npgsql;
 using Xunit;
+using static TELRARA900.Tests.TestEnv;
 
 namespace TELRARA900.Tests
 {
@@ -14,12 +15,6 @@ namespace TELRARA900.Tests
         static object Instance(string type)
         {
             return Type.GetType(type + ", TELRARA900Startup", true).GetProperty("Instance").GetValue(null);
-        }
-
-        static object Call(object target, string method, object[] args)
-        {
-            MethodInfo m = target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length);
-            return m.Invoke(target, args);
         }
 
         [Fact]

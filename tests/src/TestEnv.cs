@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Npgsql;
 using Xunit;
 
@@ -34,6 +36,13 @@ namespace TELRARA900.Tests
                 Assert.Equal(0, p.ExitCode);
                 return output;
             }
+        }
+
+        /// <summary>Calls the public method of that name and argument count, as the programs call it.</summary>
+        public static object Call(object target, string method, object[] args)
+        {
+            MethodInfo m = target.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            return m.Invoke(target, args);
         }
 
         public static string TempDir()
