@@ -1163,14 +1163,14 @@ namespace TELRARA900VersionUp
                 {
                     bFlag = 0;
                     string strSql = "SELECT * from pg_database;";
-                    NpgsqlCommand com = new NpgsqlCommand(strSql, conn);
+                    NpgsqlCommand com = new NpgsqlCommand(strSql, conn) { AllResultTypesAreUnknown = true };
                     NpgsqlDataReader dr = com.ExecuteReader();
                     if (dr != null)
                     {
                         while (dr.Read())
                         {
-                            // Column 0 of pg_database is the database name.
-                            if (strbrk == (string)dr[0])
+                            // The rows come back as text (pg_database holds types with no binary output); datname is the name.
+                            if (strbrk == (string)dr["datname"])
                             {
                                 bFlag = 1;
                                 break;

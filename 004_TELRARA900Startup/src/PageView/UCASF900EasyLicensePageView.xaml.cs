@@ -663,6 +663,16 @@ namespace TELRARA900Startup.PageView
             {
                 //選択したアイテムで登録キーを更新する
                 DataRow dr = MainWindow.licTable.Rows[LviewLicenseList.SelectedIndex];
+                // The licInfoTable row of the old key (found as Delete finds it) takes the new key.
+                string oldRegKey = ((string)dr["RegKey"]).Replace("-", "");
+                foreach (DataRow row in MainWindow.licInfoTable.Rows)
+                {
+                    if ((string)row["LicenseKey"] == oldRegKey)
+                    {
+                        row["LicenseKey"] = licRegKey;
+                        break;
+                    }
+                }
                 dr["RegKey"] = ucLicenseRegist.txtRegistrationKey1.Text
                                     + "-" + ucLicenseRegist.txtRegistrationKey2.Text
                                     + "-" + ucLicenseRegist.txtRegistrationKey3.Text

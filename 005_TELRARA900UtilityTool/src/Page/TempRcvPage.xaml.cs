@@ -99,6 +99,7 @@ namespace TELRARA900UtilityTool.Page
             skipThumbButton(false);
 
             TFaceNo.Content = "";
+            FaceNo.Text = "";
             faceDateRangeInit();
         }
 
