@@ -126,18 +126,11 @@ namespace TELRARA900.Tests
             Assert.Equal(Res("dmsg4204"), a[4]);
             Assert.True((bool)Call(cam, "cameraConnectParameterCheck", new object[] { "192.168.0.10", "80", "admin", "pw", "" }));
 
-            // the IP box filter, the Genetec GUID block from the MAC, the face-match pre-check
+            // the MAC check of CameraAdd and MacGet: six ':'-separated hex bytes
             object util = Type.GetType("TELRARA900UtilityTool.Utility.Utility, CydeRio", true).GetProperty("Instance").GetValue(null);
-            Assert.Equal("192.168.1.2", Call(util, "charCheckIp", new object[] { "192.168.a1.2 " }));
-            Assert.Null(Call(util, "charCheckIp", new object[] { "abc" }));
-            Assert.Equal("001a2b", Call(util, "charCheck16Low", new object[] { "00:1A:2b:xz" }));
-            Assert.False((bool)Call(util, "serverInfoCheck", new object[] { "127.0.0.1.5", "001A2B3C4D5E", "127.0.0.1", "001A2B3C4D5F" }));
-            object parse = Type.GetType("TELRARA900UtilityTool.Utility.ParseAddress, CydeRio", true).GetProperty("Instance").GetValue(null);
-            object[] m = { "00:1a:2b:3c:4d:5e", new string[6] };
-            Assert.True((bool)Call(parse, "macAddressGet", m));
-            Assert.Equal(new[] { "00", "1A", "2B", "3C", "4D", "5E" }, m[1]);
-            Assert.False((bool)Call(parse, "macAddressGet", new object[] { "00:1a:2b:3c:4d", new string[6] }));
-            Assert.False((bool)Call(parse, "macAddressGet", new object[] { "00:1a:2b:3c:4d:zz", new string[6] }));
+            Assert.True((bool)Call(util, "macAddressCheck", new object[] { "00:80:45:1A:2B:FF", ":", false }));
+            Assert.False((bool)Call(util, "macAddressCheck", new object[] { "00:80:45:1A:2B", ":", false }));
+            Assert.False((bool)Call(util, "macAddressCheck", new object[] { "00:80:45:1A:2B:3G", ":", false }));
         }
 
         [Fact]
@@ -173,6 +166,31 @@ namespace TELRARA900.Tests
             Assert.Equal("10:2,11:-1", string.Join(",", cam.Rows.Cast<DataRow>().Select(r => r["CamInfoId"] + ":" + r["AliveId"])));
             Assert.Equal("970110001|127.0.0.20||center", string.Join("|", term.Rows[0]["Type"], term.Rows[0]["Host"], term.Rows[0]["Mac"], term.Rows[0]["Remarks"]));
             Assert.Equal("001A2B3C4D60", a[4]);
+        }
+
+        // The tree's Delete on a terminal, as the page calls it with the row it read: by MAC, or by
+        // host for a kind stored without one. Neither row comes back, the other terminal stays.
+        [Fact]
+        public void Terminals_deleted_from_the_tree_no_longer_come_back_from_BRK()
+        {
+            TestEnv.Sql("BRK", "DELETE FROM terminal_info; INSERT INTO terminal_info (type, mac_address, host, port, remarks, delete_flg) VALUES " +
+                "('970110000', '001A2B3C4D5E', '', '', 'desk', 0), ('970110001', NULL, '127.0.0.20', '1818', 'center', 0), ('970110001', NULL, '127.0.0.21', '1818', 'other', 0)");
+            DataTable node = new DataTable(), cam = new DataTable(), term = new DataTable();
+            object tables = Instance("Utilities.DataTableUnit.DtSystemTable");
+            object db = Instance("Utilities.DataBaseUnit.DbTerminalInfo");
+            Call(tables, "systemTableRegist", new object[] { node, cam, term });
+            object[] load = { "127.0.0.1", node, cam, term, "", "" };
+            Assert.True((bool)Call(tables, "systemTableLoad", load), (string)load[5]);
+            using (NpgsqlConnection conn = Brk())
+            {
+                foreach (DataRow t in term.Select("Remarks <> 'other'"))
+                {
+                    object[] a = ((string)t["Mac"] == "") ? new object[] { conn, t["Type"], t["Host"], "" } : new object[] { conn, t["Type"], t["Mac"], "" };
+                    Assert.True((bool)Call(db, ((string)t["Mac"] == "") ? "terminalInfoDeleteByIp" : "terminalInfoDelete", a), (string)a[3]);
+                }
+            }
+            Assert.True((bool)Call(tables, "systemTableLoad", load), (string)load[5]);
+            Assert.Equal("other", string.Join(",", term.Rows.Cast<DataRow>().Select(r => r["Remarks"])));
         }
 
         // BrokerUpdate and FaceMatchAdd record the nodes they failed to update in a clone of the

@@ -36,6 +36,10 @@ namespace CydeRio.PageView
         private DataTable nodeErrorTable = new DataTable();
 
         private string strBrkIpAddress = string.Empty;
+        /// <summary>
+        /// The broker's address as BRK registers it (its NodeType 0 row), which the dialogs look it up by.
+        /// </summary>
+        private string strBrkNodeIpAddress = string.Empty;
         private string strBrkMacAddress = string.Empty;
         private string strFmMacAddress = string.Empty;
 
@@ -90,6 +94,8 @@ namespace CydeRio.PageView
             {
                 MessageBox.Show(emsg, Properties.Resources.dmsg0040, MessageBoxButton.OK, MessageBoxImage.Error);
             }
+            DataRow[] brkRows = nodeTable.Select("NodeType = 0");
+            strBrkNodeIpAddress = (brkRows.Length > 0) ? (string)brkRows[0]["IPA"] : strBrkIpAddress;
             ucSystemTreeView.treeViewSet(nodeTable, cameraInfoTable, terminalTable);
             nodePanelSet();
         }
@@ -181,17 +187,17 @@ namespace CydeRio.PageView
             int kind = (node == null) ? -1 : node.NodeKind;
             if (kind == 0 && ServerCheck.Instance.faceMatchServerNumberCheck(nodeTable, ref emsg))
             {
-                new FaceMatchAdd(nodeTable, cameraInfoTable, nodeErrorTable, strBrkIpAddress, strBrkMacAddress,
+                new FaceMatchAdd(nodeTable, cameraInfoTable, nodeErrorTable, strBrkNodeIpAddress, strBrkMacAddress,
                                  string.Empty, string.Empty, MODE_ADD).ShowDialog();
             }
             else if (kind == 1 && ServerCheck.Instance.RegistCameraNumberCheck(nodeTable, cameraInfoTable, null, node.NodeIPA, ref emsg))
             {
-                new CameraAdd(nodeTable, cameraInfoTable.Clone(), cameraInfoTable, strBrkIpAddress, node.NodeIPA,
+                new CameraAdd(nodeTable, cameraInfoTable.Clone(), cameraInfoTable, strBrkNodeIpAddress, node.NodeIPA,
                               string.Empty, string.Empty, -1, false, string.Empty, false, false, MODE_ADD).ShowDialog();
             }
             else if (kind == 3)
             {
-                new TerminalAdd(terminalTable, strBrkIpAddress, TERM_DEFAULT_TYPE, string.Empty, string.Empty, MODE_ADD).ShowDialog();
+                new TerminalAdd(terminalTable, strBrkNodeIpAddress, TERM_DEFAULT_TYPE, string.Empty, string.Empty, MODE_ADD).ShowDialog();
             }
             else
             {
@@ -204,15 +210,45 @@ namespace CydeRio.PageView
             systemDataReload();
         }
 
+        /// <summary>
+        /// Delete on a terminal flags its terminal_info row: by MAC, or by host for the kinds stored
+        /// without one. The code holds no delete for the other nodes.
+        /// </summary>
+        private void ucSystemTreeView_TreeViewDelete(object sender, RoutedEventArgs e)
+        {
+            MappingNodeTreeItem node = ucSystemTreeView.SelectedNode;
+            if (node == null || node.NodeKind != 4)
+            {
+                return;
+            }
+            DataRow tRow = terminalTable.Select("Seq = " + node.NodeAliveId)[0];
+            string emsg = string.Empty;
+            NpgsqlConnection conn = null;
+            if (!DbConnect.Instance.ConnectPostgre(strBrkIpAddress, "BRK", ref conn, true))
+            {
+                MessageBox.Show(Properties.Resources.dmsg0201, Properties.Resources.dmsg0040, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            bool ret = ((string)tRow["Mac"] == string.Empty)
+                ? DbTerminalInfo.Instance.terminalInfoDeleteByIp(conn, (string)tRow["Type"], (string)tRow["Host"], ref emsg)
+                : DbTerminalInfo.Instance.terminalInfoDelete(conn, (string)tRow["Type"], (string)tRow["Mac"], ref emsg);
+            DbConnect.Instance.ClosePostgre(conn);
+            if (!ret)
+            {
+                MessageBox.Show(emsg, Properties.Resources.dmsg0040, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            systemDataReload();
+        }
+
         private void ucBroker_BrokerEdit(object sender, RoutedEventArgs e)
         {
-            new BrokerUpdate(nodeTable, cameraInfoTable, nodeErrorTable, strBrkIpAddress, strBrkMacAddress).ShowDialog();
+            new BrokerUpdate(nodeTable, cameraInfoTable, nodeErrorTable, strBrkNodeIpAddress, strBrkMacAddress).ShowDialog();
             systemDataReload();
         }
 
         private void ucFm_FaceMatchEdit(object sender, RoutedEventArgs e)
         {
-            new FaceMatchAdd(nodeTable, cameraInfoTable, nodeErrorTable, strBrkIpAddress, strBrkMacAddress,
+            new FaceMatchAdd(nodeTable, cameraInfoTable, nodeErrorTable, strBrkNodeIpAddress, strBrkMacAddress,
                              ucSystemTreeView.SelectedNode.NodeIPA, strFmMacAddress, MODE_EDIT).ShowDialog();
             systemDataReload();
         }
@@ -231,7 +267,7 @@ namespace CydeRio.PageView
             string fmIpa = (fmRows.Length > 0) ? (string)fmRows[0]["IPA"] : string.Empty;
             string guid = (string)cRow["Guid"];
             bool bGenetec = guid.Length > 8 && guid.Substring(3, 5) == Properties.Settings.Default.GENETEC_GUID2;
-            new CameraAdd(nodeTable, cameraTable, cameraInfoTable, strBrkIpAddress, fmIpa, node.NodeIPA, (string)cRow["Mac"],
+            new CameraAdd(nodeTable, cameraTable, cameraInfoTable, strBrkNodeIpAddress, fmIpa, node.NodeIPA, (string)cRow["Mac"],
                           (long)cRow["CamInfoId"], false, string.Empty, false, bGenetec, MODE_EDIT).ShowDialog();
             systemDataReload();
         }
@@ -239,7 +275,7 @@ namespace CydeRio.PageView
         private void ucClient_ClientEdit(object sender, RoutedEventArgs e)
         {
             DataRow tRow = terminalTable.Select("Seq = " + ucSystemTreeView.SelectedNode.NodeAliveId)[0];
-            new TerminalAdd(terminalTable, strBrkIpAddress, (string)tRow["Type"], (string)tRow["Host"], (string)tRow["Mac"], MODE_EDIT).ShowDialog();
+            new TerminalAdd(terminalTable, strBrkNodeIpAddress, (string)tRow["Type"], (string)tRow["Host"], (string)tRow["Mac"], MODE_EDIT).ShowDialog();
             systemDataReload();
         }
     }

@@ -155,6 +155,8 @@ namespace CydeRio.SubWindows
         {
             InitializeComponent();
             _cameraAddStatus = (-1);
+            // Add mode starts from the cleared form; the camera-type handlers below set their own blocks.
+            if (mode == CAMERA_MODE_ADD) cameraInformationInit();
 
             cameraInfoId = cid;
             cbxServerSelItemSet(nodeTable, fmIpa);

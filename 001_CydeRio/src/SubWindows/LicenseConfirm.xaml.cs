@@ -65,7 +65,7 @@ namespace CydeRio.SubWindows
                     DataRow setLicRow = licListTable.NewRow();
                     setLicRow["RegKey"] = regKey;
                     LicenseKeyManage.Instance.GetProductNoFromModelCode(tmpHostID, ref tmpModelName);
-                    setLicRow["ModelName"] = tmpModelName;
+                    setLicRow["ModelName"] = stsMsg;
 
                     licListTable.Rows.Add(setLicRow);
                 }

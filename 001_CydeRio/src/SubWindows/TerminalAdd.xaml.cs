@@ -114,7 +114,7 @@ namespace CydeRio.SubWindows
             if ((useASM == true) && (useGenetec == true))
             {
                 cmbTypeTbl = new string[2][] {
-                                                new string[]{"970110000","970110001",TERM_DEFAULT_TYPE_MELBETEC,"","","000052001",TERM_DEFAULT_TYPE_GSC}, 
+                                                new string[]{"970110000","970110001",TERM_DEFAULT_TYPE_MELBETEC,"300100002","","000052001",TERM_DEFAULT_TYPE_GSC}, 
                                                 new string[]{Properties.Resources.msg5014, Properties.Resources.msg5013, Properties.Resources.msg5012, Properties.Resources.msg5031, "---------------------------", Properties.Resources.msg5023, Properties.Resources.msg5024}};
             }
             else if ((useASM == true) && (useGenetec == false))

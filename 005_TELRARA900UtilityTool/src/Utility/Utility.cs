@@ -131,7 +131,7 @@ namespace TELRARA900UtilityTool.Utility
         public bool macAddressCheck( string mac, string split, bool errMsg ) {
             bool bRet = false;
             if( mac == "" ) {
-                if(errMsg) MessageBox.Show( "MAC Address Empty !!", "Warning", MessageBoxButton.OK, MessageBoxImage.Exclamation );
+                if(errMsg) macAddressWarn( "MAC Address Empty !!" );
                 return bRet;
             }
             if( split == "" ) {
@@ -149,16 +149,21 @@ namespace TELRARA900UtilityTool.Utility
                     try {
                         iCnt++;
                         if( iCnt <= 6 ) {
-                            Int16 digit = Convert.ToInt16( element );
-                            if( 255 > digit ) continue;
+                            Int16 digit = Convert.ToInt16( element, 16 );
+                            if( 255 >= digit ) continue;
                             else bAns = false; break;
                         } else { bAns = false; break; }
                     } catch { bAns = false; break; }
                 }
-                if( iCnt == 6 ) bRet = true;
+                if( bAns && iCnt == 6 ) bRet = true;
             }
-            if( !bRet ) { if( errMsg ) MessageBox.Show( "MAC Address Illeagal !!", "Warning", MessageBoxButton.OK, MessageBoxImage.Exclamation ); }
+            if( !bRet ) { if( errMsg ) macAddressWarn( "MAC Address Illeagal !!" ); }
             return bRet;
+        }
+
+        // The dialog stands apart, so the check runs where no dialog can be shown.
+        private void macAddressWarn( string msg ) {
+            MessageBox.Show( msg, "Warning", MessageBoxButton.OK, MessageBoxImage.Exclamation );
         }
         #endregion
 
