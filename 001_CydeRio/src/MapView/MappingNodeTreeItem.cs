@@ -148,8 +148,7 @@ namespace CydeRio.MapView
         /// </summary>
         public string NodeMac
         {
-            // The constructor takes a mac argument but never sets this property, so it always
-            // reads null.
+            // The constructor sets this property from its mac argument.
             get { return (string)GetValue(NodeMacPropertyKey.DependencyProperty); }
             private set { SetValue(NodeMacPropertyKey, value); }
         }
@@ -168,6 +167,7 @@ namespace CydeRio.MapView
             NodeKind = kind;
             NodeAliveId = aliveid;
             NodeIPA = ipa;
+            NodeMac = mac;
 
             // Icon and ContextMenu are set only here, for kinds 0 to 4; any other kind has
             // neither.
