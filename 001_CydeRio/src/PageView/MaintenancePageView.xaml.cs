@@ -466,7 +466,7 @@ namespace CydeRio.PageView
             {
                 this.lblProc1Status.Content = this.msg;
                 this.lblProc1Status.Visibility = Visibility.Visible;
-                this.rbtnProc1.Visibility = Visibility.Visible;
+                this.rbtnProc1.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
 
                 
             }
@@ -495,7 +495,7 @@ namespace CydeRio.PageView
             {
                 
                 this.lblProc2Status.Visibility = Visibility.Visible;
-                this.rbtnProc2.Visibility = Visibility.Visible;
+                this.rbtnProc2.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
             }
             else
             {
@@ -519,7 +519,7 @@ namespace CydeRio.PageView
             if (set == true)
             {
                 this.lblProc3Status.Visibility = Visibility.Visible;
-                this.rbtnProc3.Visibility = Visibility.Visible;
+                this.rbtnProc3.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
             }
             else
             {
@@ -544,7 +544,7 @@ namespace CydeRio.PageView
             if (set == true)
             {
                 this.lblProc4Status.Visibility = Visibility.Visible;
-                this.rbtnProc4.Visibility = Visibility.Visible;
+                this.rbtnProc4.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
             }
             else
             {
@@ -569,7 +569,7 @@ namespace CydeRio.PageView
             if (set == true)
             {
                 this.lblProc5Status.Visibility = Visibility.Visible;
-                this.rbtnProc5.Visibility = Visibility.Visible;
+                this.rbtnProc5.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
             }
             else
             {
@@ -592,7 +592,7 @@ namespace CydeRio.PageView
             if (set == true)
             {
                 this.lblProc6Status.Visibility = Visibility.Visible;
-                this.rbtnProc6.Visibility = Visibility.Visible;
+                this.rbtnProc6.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
             }
             else
             {
@@ -615,7 +615,7 @@ namespace CydeRio.PageView
             if (set == true)
             {
                 this.lblProc7Status.Visibility = Visibility.Visible;
-                this.rbtnProc7.Visibility = Visibility.Visible;
+                this.rbtnProc7.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
             }
             else
             {
@@ -638,7 +638,7 @@ namespace CydeRio.PageView
             if (set == true)
             {
                 this.lblProc8Status.Visibility = Visibility.Visible;
-                this.rbtnProc8.Visibility = Visibility.Visible;
+                this.rbtnProc8.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
             }
             else
             {
@@ -666,7 +666,7 @@ namespace CydeRio.PageView
                 if (ServiceControl.Instance.PpsEnableCheck())
                 {
                     this.lblProc9Status.Visibility = Visibility.Visible;
-                    this.rbtnProc9.Visibility = Visibility.Visible;
+                    this.rbtnProc9.Visibility = bIndCtrl ? Visibility.Visible : Visibility.Hidden;
                 }
                 else
                 {
