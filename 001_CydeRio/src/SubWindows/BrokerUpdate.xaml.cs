@@ -331,10 +331,7 @@ namespace CydeRio.SubWindows
 
             // The overall result depends on the error table, not on the last node's result. Any
             // node added to errtbl during the loop makes the update fail.
-            if (!DtNodeErrorTable.Instance.nodeErrorCheck(errtbl))
-            {
-                bRes = true;
-            }
+            bRes = !DtNodeErrorTable.Instance.nodeErrorCheck(errtbl);
 
             return bRes;
         }
