@@ -114,6 +114,13 @@ namespace CydeRio.Utilities.DataBaseUnit
             {
                 Console.WriteLine(e.Message);
             }
+            finally
+            {
+                if (dr != null)
+                {
+                    dr.Close();
+                }
+            }
             return ret;
         }
 
