@@ -149,6 +149,7 @@ namespace CydeRio.Utilities.DataBaseUnit
             {
                 // A null conn throws here. The exception is caught and only logged.
                 conn.Close();
+                ret = true;
             }
             catch (Exception ex)
             {
