@@ -335,7 +335,7 @@ namespace CydeRio.Utilities.ProtocolUnit
                 return rc;
             }
 
-            rc = CameraTypeCheck(catchg);
+            CameraTypeCheck(catchg);
             if ((_bS2Camera) || (_bX265Camera))
             {
                 // X265 cameras also fetch this install ID, because getFaceDataX265 receives it.
