@@ -113,20 +113,27 @@ namespace TELRARA900ShutdownMonitor
             {
                 ServiceController sc = new ServiceController(procname);
                 TimeSpan span = new TimeSpan(waitTimes[0], waitTimes[1], waitTimes[2], waitTimes[3], waitTimes[4]);
-                switch (nsp)
+                try
                 {
-                    case 3:
-                        sc.Stop();
-                        this.StopWait(sc, span);
-                        break;
-                    case 2:
-                        sc.Stop();
-                        this.StopWait(sc, span);
-                        break;
-                    case 1:
-                        // A stop is already in progress, so only wait for it.
-                        this.StopWait(sc, span);
-                        break;
+                    switch (nsp)
+                    {
+                        case 3:
+                            sc.Stop();
+                            this.StopWait(sc, span);
+                            break;
+                        case 2:
+                            sc.Stop();
+                            this.StopWait(sc, span);
+                            break;
+                        case 1:
+                            // A stop is already in progress, so only wait for it.
+                            this.StopWait(sc, span);
+                            break;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("StopProcExe...TELRARA900(" + name + "): " + ex.Message);
                 }
             }
 
@@ -304,10 +311,10 @@ namespace TELRARA900ShutdownMonitor
                         }
 
                         // The first 23 characters must hold a "yyyy-MM-dd HH:mm:ss:fff" stamp. A
-                        // shorter line ends the whole scan, not just that line.
+                        // shorter line is skipped.
                         if (line.Length < 23)
                         {
-                            break;
+                            continue;
                         }
                         string strdate = line.Substring(0, 23);
 

@@ -41,7 +41,7 @@ namespace TELRARA900.Tests
                 object stop = StopperFor(log, start);
                 Tick(stop);
                 Assert.False(pps.WaitForExit(500));
-                File.AppendAllLines(log, new[] { start.AddMinutes(2).ToString("yyyy-MM-dd HH:mm:ss:fff") + " MDDB close done." });
+                File.AppendAllLines(log, new[] { "", start.AddMinutes(2).ToString("yyyy-MM-dd HH:mm:ss:fff") + " MDDB close done." });
                 Tick(stop);
                 Assert.True(pps.WaitForExit(10000));
             }
