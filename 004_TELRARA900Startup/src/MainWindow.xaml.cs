@@ -517,7 +517,7 @@ namespace TELRARA900Startup
         {
             // RunWorkerCompleted runs on the UI thread, so these Dispatcher.Invoke calls run
             // synchronously.
-            if (bProgInstallResult == true)
+            if (bProgInstallResult == true && e.Error == null)
             {
                 doingInformationWrite(TELRARA900Startup.Properties.Resources.stpMsg02010, string.Empty, TELRARA900Startup.Properties.Resources.stpMsg02011);
                 this.Dispatcher.Invoke(new messageDelegate(nextButtonEnable), null);
