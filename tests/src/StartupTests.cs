@@ -24,6 +24,12 @@ namespace TELRARA900.Tests
             NpgsqlConnection.ClearAllPools();
             Type t = Type.GetType("TELRARA900Startup.Utilities.InitRdb, TELRARA900Startup", true);
             object rdb = Activator.CreateInstance(t, AppDomain.CurrentDomain.BaseDirectory);
+            // a database that another session holds cannot be dropped and made again
+            using (var held = new NpgsqlConnection("Server=127.0.0.1;Port=5432;User Id=MM_USER;Database=MM;Pooling=false"))
+            {
+                held.Open();
+                Assert.False((bool)t.GetMethod("CreateMM").Invoke(rdb, new object[] { null }));
+            }
             foreach (string step in new[] { "CheckConnection", "CreateBRK", "initilizeBRK", "CreateMM", "initilizeMM", "CreateOMM", "initilizeOMM" })
             {
                 object[] a = { null };

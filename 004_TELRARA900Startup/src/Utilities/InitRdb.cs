@@ -261,8 +261,8 @@ namespace TELRARA900Startup.Utilities
 			// データベースに接続
 			try
 			{
-				// Only the open step returns early. Each script opens, reads and runs on the same
-				// connection, one after another.
+				// The open step and a failed script return early. Each script opens, reads and runs on
+				// the same connection, one after another.
 				con.Open();
 			}
 			catch (Exception ex)
@@ -287,10 +287,14 @@ namespace TELRARA900Startup.Utilities
 					}
 
 					// SQLを実行
-					executeSql(temp_sql, con, out message_temp);
+					if (!executeSql(temp_sql, con, out message_temp))
+					{
+						message = message_temp;
+						return res;
+					}
 				}
 
-				// This is reached once every file has been read and executeSql has been called for
+				// This is reached once every file has been read and executeSql has succeeded for
 				// each one. An error while reading a file goes to the catch below and skips the
 				// remaining scripts.
 				res = true;
@@ -347,11 +351,19 @@ namespace TELRARA900Startup.Utilities
 				con.Open();
 
 				// ロールを作成し、データベースを作成する
-				createRole(BRK_INFO[1], BRK_INFO[2], con, out temp_msg);
-				// This runs whatever createRole returned. A role that already exists is treated as
+				if (!createRole(BRK_INFO[1], BRK_INFO[2], con, out temp_msg))
+				{
+					message = temp_msg;
+					return res;
+				}
+				// This runs only when createRole succeeded. A role that already exists is treated as
 				// success, so running this again on the same server still reaches database
 				// creation.
-				createDB(BRK_INFO[0], BRK_INFO[1], con, out temp_msg);
+				if (!createDB(BRK_INFO[0], BRK_INFO[1], con, out temp_msg))
+				{
+					message = temp_msg;
+					return res;
+				}
 
 				res = true;
 			}
@@ -405,8 +417,16 @@ namespace TELRARA900Startup.Utilities
 				con.Open();
 
 				// ロールを作成し、データベースを作成する
-				createRole(OMM_INFO[1], OMM_INFO[2], con, out temp_msg);
-				createDB(OMM_INFO[0], OMM_INFO[1], con, out temp_msg);
+				if (!createRole(OMM_INFO[1], OMM_INFO[2], con, out temp_msg))
+				{
+					message = temp_msg;
+					return res;
+				}
+				if (!createDB(OMM_INFO[0], OMM_INFO[1], con, out temp_msg))
+				{
+					message = temp_msg;
+					return res;
+				}
 
 				res = true;
 			}
@@ -460,8 +480,16 @@ namespace TELRARA900Startup.Utilities
 				con.Open();
 
 				// ロールを作成し、データベースを作成する
-				createRole(MM_INFO[1], MM_INFO[2], con, out temp_msg);
-				createDB(MM_INFO[0], MM_INFO[1], con, out temp_msg);
+				if (!createRole(MM_INFO[1], MM_INFO[2], con, out temp_msg))
+				{
+					message = temp_msg;
+					return res;
+				}
+				if (!createDB(MM_INFO[0], MM_INFO[1], con, out temp_msg))
+				{
+					message = temp_msg;
+					return res;
+				}
 
 				res = true;
 			}
