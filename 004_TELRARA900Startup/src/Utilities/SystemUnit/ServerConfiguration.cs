@@ -85,7 +85,10 @@ namespace TELRARA900Startup.Utilities.SystemUnit
             // Face Matching
             if (!ServerInfoTable.Instance.fmNodeNoReserve(nodeDb, ref fno))
             {
-                nodeInfoRoleDB(brokerAliveid);
+                if (mFlag)
+                {
+                    nodeInfoRoleDB(brokerAliveid);
+                }
                 emsg = "Database access Error(4103)!!";
                 return ret;
             }
@@ -100,6 +103,10 @@ namespace TELRARA900Startup.Utilities.SystemUnit
             if (!nodeInfoSetToDB(brokerIp, ref faceAliveid,
                  faceIp, "80", 1, fno, 0, 0))
             {
+                if (mFlag)
+                {
+                    nodeInfoRoleDB(brokerAliveid);
+                }
                 emsg = "Database access Error(4104)!!";
                 return ret;
             }
