@@ -97,6 +97,7 @@ namespace TELRARA900Startup.Utilities.SystemUnit
             catch (Exception ex)
             {
                 Console.WriteLine("ServiceStart(" + procname + "): " + ex.Message);
+                bErr = false;
             }
 
             return bErr;
@@ -131,6 +132,7 @@ namespace TELRARA900Startup.Utilities.SystemUnit
             catch (Exception ex)
             {
                 Console.WriteLine("ServiceStop("+ procname + "): " + ex.Message);
+                bErr = false;
             }
 
             return bErr;
