@@ -259,6 +259,7 @@ namespace TELRARA900UtilityTool.Page
 
             if (!ret)
             {
+                if (conn != null) conn.Close();
                 return ret;
             }
             
@@ -284,9 +285,12 @@ namespace TELRARA900UtilityTool.Page
             thread = null;
             if (!ret)
             {
+                if (dr != null) dr.Close();
+                conn.Close();
                 return ret;
             }
 
+            NpgsqlDataReader dr1 = null;
             try
             {
 
@@ -328,7 +332,6 @@ namespace TELRARA900UtilityTool.Page
                 // A second query on the same connection, after dr is closed (Npgsql allows one
                 // open reader per connection). Any exception lands in the catch below with ret
                 // still true.
-                NpgsqlDataReader dr1 = null;
                 object[] args2 = new object[3];
                 args2[0] = conn;
                 args2[1] = dr1;
@@ -427,6 +430,12 @@ namespace TELRARA900UtilityTool.Page
                 // The error is only written to the console. ret keeps its last value, so the
                 // caller may still report success with a partly filled table.
                 Console.WriteLine("svcLogTableLoad: " + ex.Message);
+            }
+            finally
+            {
+                if (dr1 != null) dr1.Close();
+                if (dr != null) dr.Close();
+                conn.Close();
             }
 
             return ret;
