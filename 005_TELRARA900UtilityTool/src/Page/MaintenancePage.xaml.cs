@@ -32,10 +32,10 @@ namespace TELRARA900UtilityTool.Page
             }
             else
             {
-                // When both are enabled, both tab headers are hidden but still take space; the
-                // first tab stays selected by default.
-                this.TabSettingData.Visibility = Visibility.Hidden;
-                this.TabFaceDataDelete.Visibility = Visibility.Hidden;
+                // When both are enabled, both tab headers are shown; the first tab stays selected
+                // by default.
+                this.TabSettingData.Visibility = Visibility.Visible;
+                this.TabFaceDataDelete.Visibility = Visibility.Visible;
             }
         }
     }
