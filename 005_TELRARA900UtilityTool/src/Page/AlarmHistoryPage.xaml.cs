@@ -173,7 +173,7 @@ namespace TELRARA900UtilityTool.Page
         private void NextButton_Click(object sender, RoutedEventArgs e)
         {
             skipButton(false);
-            if (endPtr <= totalPtr)
+            if (endPtr > 0 && endPtr <= totalPtr)
             {
                 // The next page starts at the current exclusive end. viewPointerGet then works out
                 // endPtr again, so an end of 257 gives a new start of 257.
@@ -441,7 +441,7 @@ namespace TELRARA900UtilityTool.Page
                 }
                 // A page is only shown when the typed number is within the total; otherwise the
                 // current page stays.
-                if (viewPointerGet(value))
+                if (value > 0 && viewPointerGet(value))
                 {
                     startPtr = value;
                     readPtr = value;

@@ -142,7 +142,7 @@ namespace TELRARA900UtilityTool.Page
             skipThumbButton(false);
 
             // On the last page end equals total + 1, so Next does nothing.
-            if (endFacePtr <= totalFacePtr)
+            if (endFacePtr > 0 && endFacePtr <= totalFacePtr)
             {
                 // Post-increment: start takes the old end, the first row past the current page.
                 // The incremented end is overwritten by viewFacePointerGet when that row exists.
@@ -184,7 +184,7 @@ namespace TELRARA900UtilityTool.Page
                     ptr++;
                 }
 
-                if (viewFacePointerGet(ptr))
+                if (ptr > 0 && viewFacePointerGet(ptr))
                 {
                     startFacePtr = ptr;
                     readFacePtr = ptr;
