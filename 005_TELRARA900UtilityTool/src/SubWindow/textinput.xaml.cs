@@ -98,8 +98,8 @@ namespace TELRARA900UtilityTool.SubWindow
             int ipp = input.IndexOf(".");
             if (ipp >= 0)
             {
-                // This removes the last character, which is the dot when it was typed at the end.
-                txt = input.Substring(0, input.Length - 1);
+                // This removes the typed dot wherever it was placed.
+                txt = input.Remove(ipp, 1);
                 next = 0;
             }
             else
@@ -146,7 +146,7 @@ namespace TELRARA900UtilityTool.SubWindow
                         // the caret at 4 becomes "123" with the caret at 3.
                         p -= (txtChg.Text.Length - txtChkTbl.Length);
                         txtChg.Text = txtChkTbl;
-                        txtChg.CaretIndex = p;
+                        txtChg.CaretIndex = Math.Max(0, p);
                     }
                 }
                 else
