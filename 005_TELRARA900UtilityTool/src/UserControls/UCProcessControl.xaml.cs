@@ -361,6 +361,7 @@ namespace TELRARA900UtilityTool.UserControls
                 proc7StatusSet();
                 proc8StatusSet();
                 proc9StatusSet();
+                rbtnProcessDisp(false);
             }
         }
 
