@@ -105,6 +105,9 @@ namespace TELRARA900UtilityTool.UserControls
 			if(CbBrkDb.IsChecked == true){
 				postgreBackup(BRK_DBNAME, saveFileName);
 			}
+			if(CbOmmDb.IsChecked != true && CbBrkDb.IsChecked != true){
+				controlEnable();
+			}
 		}
 		private bool saveDirectoryNameGet(ref string filePath){
 			bool ret = false;
@@ -165,6 +168,9 @@ namespace TELRARA900UtilityTool.UserControls
 			}
 			if(CbBrkDb.IsChecked == true){
 				postgreRestore(BRK_DBNAME, brkfileName);
+			}
+			if(CbOmmDb.IsChecked != true && CbBrkDb.IsChecked != true){
+				controlEnable();
 			}
 		}
 		private bool loadFileNameGet(string dbName, ref string filePath){
@@ -606,7 +612,7 @@ namespace TELRARA900UtilityTool.UserControls
 		}
 		private void cbxEnable(){
 			CbOmmDb.IsEnabled = true;
-			CbBrkDb.IsEnabled = true;
+			CbBrkDb.IsEnabled = masterServerCheck();
 		}
 		private void cbxCheckedInitialize(){
 			CbOmmDb.IsChecked = true;
