@@ -537,7 +537,7 @@ namespace TELRARA900UtilityTool.UserControls
         private void buttonControl(bool status)
         {
             btnFaceReset.IsEnabled = status;
-            btnBrokerReset.IsEnabled = status;
+            btnBrokerReset.IsEnabled = status && masterServerCheck();
             btnInit.IsEnabled = status;
         }
 
@@ -661,9 +661,9 @@ namespace TELRARA900UtilityTool.UserControls
         {
             cbAlarmHistory.IsEnabled = status;
             cbAlarmMatchData.IsEnabled = status;
-            cbBrkAlarmMatchData.IsEnabled = status;
-            cbBrkCameraData.IsEnabled = status;
-            cbBrkTerminalData.IsEnabled = status;
+            cbBrkAlarmMatchData.IsEnabled = status && masterServerCheck();
+            cbBrkCameraData.IsEnabled = status && masterServerCheck();
+            cbBrkTerminalData.IsEnabled = status && masterServerCheck();
             cbCameraData.IsEnabled = status;
             cbMddbIndex.IsEnabled = status;
             cbRegistData.IsEnabled = status;
