@@ -23,7 +23,6 @@ namespace TELRARA900UtilityTool.Utility.DataTableUnit
         /// </summary>
         public void nodeErrorTableRegist(System.Data.DataTable dTable)
         {
-            dTable = new System.Data.DataTable();
             dTable.Columns.Add("AliveID", typeof(Int64));
             nodeErrorTableInit(dTable);
         }
