@@ -120,7 +120,7 @@ namespace TELRARA900UtilityTool.Utility
 			{
 				NpgsqlCommand cmd = new NpgsqlCommand(sql, conn);
 				cmd.Parameters.AddWithValue("aid", aid);
-				NpgsqlDataReader dr = cmd.ExecuteReader();
+				using (NpgsqlDataReader dr = cmd.ExecuteReader())
 				while (dr.Read())
 				{
 					ipa = dr.GetString(0);				// ip_address
