@@ -232,6 +232,12 @@ namespace TELRARA900UtilityTool.Utility
                         {
                         } while (p.HasExited == false);
 
+                        if (p.ExitCode != 0)
+                        {
+                            emsg = dbName + @"(Restore):psql exit code " + p.ExitCode;
+                            return ret;
+                        }
+
                         //  At the end of restore Delete copied database file.
                         if (!(bool)TELRARA900UtilityTool.Properties.Settings.Default["RESTORESQL_SAVE"])
                         {
