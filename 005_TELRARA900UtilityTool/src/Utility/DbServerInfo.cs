@@ -157,6 +157,10 @@ namespace TELRARA900UtilityTool.Utility
             {
                 Console.WriteLine(ex.Message);
             }
+            finally
+            {
+                if (dr != null) dr.Close();
+            }
             return ret;
         }
 
@@ -361,6 +365,10 @@ namespace TELRARA900UtilityTool.Utility
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
             return ret;
         }
