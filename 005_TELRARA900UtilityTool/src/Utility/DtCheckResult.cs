@@ -115,8 +115,7 @@ namespace TELRARA900UtilityTool.Utility
         /// </summary> 
         public void CheckResultTableAdd(string idxname ,string configname)
         {
-            // topDataIDMem is not assigned here and stays DBNull until CheckResultTableUpdate64
-            // sets it.
+            // topDataIDMem starts at 0 here until CheckResultTableUpdate64 sets it.
             DataRow drow = CheckResultTable.NewRow();
             drow[DF_CONFIG_FILE] = configname;
             drow[DF_INDEX_NAME] = idxname;
@@ -131,6 +130,7 @@ namespace TELRARA900UtilityTool.Utility
             drow[DF_RECOVER_RESULT] = DF_RESULT_NOT;        //recover default : -1
             drow[DF_TOPDATA_ID] = 0;                        //topDataID
             drow[DF_LASTDATA_ID] = 0;                       //lastDataID
+            drow[DF_TMEMDATA_ID] = 0;                       //topDataIDMem
 
             string CheckResultLog = "-- CheckResultTable-- idx[" + idxname + "] config["+configname+"]";
             LogWrite.Instance.LogWriteData(CheckResultLog);
@@ -264,8 +264,7 @@ namespace TELRARA900UtilityTool.Utility
                 string tmpidxname = (string)drow[DF_INDEX_NAME];
                 if (cfgname == tmpcfgname && idxname == tmpidxname)
                 {
-                    // The cast needs topDataIDMem to have been set. A row straight from
-                    // CheckResultTableAdd still holds DBNull there.
+                    // A row straight from CheckResultTableAdd holds 0 there.
                     ulong id = (ulong)drow[DF_TMEMDATA_ID];
                     topmemId = id.ToString();
                     ret = true;
