@@ -557,6 +557,7 @@ namespace TELRARA900UtilityTool.Utility
                             dt.Rows.Add(dRow);
                         }
                     }
+                    DbConnect.Instance.ClosePostgre(conn);
                 }
             }
 
@@ -612,6 +613,7 @@ namespace TELRARA900UtilityTool.Utility
                             dRow[SV_MAC_ADDRESS] = sMacAddress;
                             dt.Rows.Add(dRow);
                         }
+                        DbConnect.Instance.ClosePostgre(conn);
                     }
                 }
             }
