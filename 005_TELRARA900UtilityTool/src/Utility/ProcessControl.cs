@@ -158,7 +158,13 @@ namespace TELRARA900UtilityTool.Utility
 
             try
             {
-                Process proc = Process.Start(para);
+                Process proc = new Process();
+                proc.StartInfo.FileName = pgname;
+                proc.StartInfo.Arguments = para;
+                proc.StartInfo.Verb = "RunAs";
+                proc.Start();
+                proc.WaitForExit();
+                proc.Close();
                 res = true;
             }
             catch (Exception ex)
