@@ -399,9 +399,17 @@ namespace TELRARA900UtilityTool.Utility.ProtocolUnit
             }
             catch (WebException ex)
             {
-                // Any WebException, including one GetResponse throws for an error status, is only
-                // logged. emsg is left as it was, and "" is returned.
+                // Any WebException, including one GetResponse throws for an error status, is
+                // logged. A 401 sets emsg as above; otherwise emsg is left as it was. "" is returned.
                 Console.WriteLine("GetInfo: " + ex.Message);
+                if (ex.Response != null)
+                {
+                    if ((int)((HttpWebResponse)ex.Response).StatusCode == CGI_RESPONSE_ERR401)
+                    {
+                        emsg = TELRARA900UtilityTool.Properties.Resources.dmsg4223;
+                    }
+                    ex.Response.Close();
+                }
             }
 
             return strRet;
@@ -913,8 +921,8 @@ namespace TELRARA900UtilityTool.Utility.ProtocolUnit
                     if (response.StatusCode != HttpStatusCode.OK)
                     {
                         // strErrCode receives the enum name, for example "Accepted", not a number
-                        // like the "401" of the read methods. It is never cleared first, and an
-                        // exception only writes the status code to the console.
+                        // like the "401" of the read methods. It is never cleared first; an
+                        // exception also sets it, to the status name or the failure status name.
                         strErrCode = response.StatusCode.ToString();
                     }
                 }
@@ -924,6 +932,12 @@ namespace TELRARA900UtilityTool.Utility.ProtocolUnit
                 if (ex.Response != null)
                 {
                     Console.Write((int)((HttpWebResponse)ex.Response).StatusCode);
+                    strErrCode = ((HttpWebResponse)ex.Response).StatusCode.ToString();
+                    ex.Response.Close();
+                }
+                else
+                {
+                    strErrCode = ex.Status.ToString();
                 }
             }
         }
