@@ -201,8 +201,12 @@ namespace TELRARA900VersionUp.Utilities.DataBaseUnit
                 System.Console.WriteLine(e.Message);
             }
 
-            // The reader is not closed on any path. The caller's connection can stay busy with it
-            // until the reader is collected or the connection closes.
+            // The reader is closed before returning, so the caller's connection is free for the
+            // next command.
+            if (dr != null)
+            {
+                dr.Close();
+            }
             return ret;
         }
 
@@ -434,7 +438,11 @@ namespace TELRARA900VersionUp.Utilities.DataBaseUnit
                 System.Console.WriteLine(e.Message);
             }
 
-            // This reader is not closed, and the connection stays with the caller.
+            // This reader is closed here, and the connection stays with the caller.
+            if (dr != null)
+            {
+                dr.Close();
+            }
             return ret;
         }
 
@@ -688,6 +696,10 @@ namespace TELRARA900VersionUp.Utilities.DataBaseUnit
                 command.Parameters["key2"].Value = KEY2_MANAGE_IPA;
                 command.Parameters["value"].Value = brokerIp;
                 int count = command.ExecuteNonQuery();
+
+                command.Parameters["key2"].Value = KEY2_MANAGE_PORT;
+                command.Parameters["value"].Value = mngPort;
+                count = command.ExecuteNonQuery();
 
                 command.Parameters["key2"].Value = KEY2_IMAGE_PATH;
                 command.Parameters["value"].Value = "http://" + brokerIp + ":" + port;
