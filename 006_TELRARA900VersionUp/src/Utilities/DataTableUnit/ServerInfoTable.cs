@@ -605,11 +605,13 @@ namespace TELRARA900VersionUp.Utilities.DataTableUnit
                             dRowNode[SV_NODE_TYPE] = type; 
                             dRowNode[SV_NODE_NO] = nodeNo;
                             dRowNode[SV_MAC_ADDRESS] = mac;
+                            dRowNode[SV_ALIVE_ID] = dRow[SV_ALIVE_ID];
                             // Every row in dtTemp whose MAC matches is added, so duplicates in the
                             // source give duplicate rows here.
                             dt.Rows.Add(dRowNode);
                         }
                     }
+                    DbConnect.Instance.ClosePostgre(dbCon);
                 }
             }
             return result;
@@ -670,6 +672,7 @@ namespace TELRARA900VersionUp.Utilities.DataTableUnit
                             dRowNode[SV_MAC_ADDRESS] = macAddress;
                             dt.Rows.Add(dRowNode);
                         }
+                        DbConnect.Instance.ClosePostgre(dbCon);
                     }
                 }
             }
