@@ -350,21 +350,38 @@ namespace CydeRio.Utilities.FileUnit
         public bool FileRename(string srcname, string dstname)
         {
             bool blRtn = false;
+            string backupname = null;
             try
             {
                 // ファイルの重複を確認
                 if (File.Exists(dstname))
                 {
-                    // File.Move cannot overwrite, hence the delete first. If Move then fails, the
-                    // old target has already been removed.
-                    File.Delete(dstname);
+                    // File.Move cannot overwrite, hence the old target is set aside first. If Move
+                    // then fails, it is put back.
+                    backupname = dstname + "." + Guid.NewGuid().ToString("N");
+                    File.Move(dstname, backupname);
                 }
 
                 File.Move(srcname, dstname);                
                 blRtn = true;
+
+                if (backupname != null)
+                {
+                    File.Delete(backupname);
+                }
             }
             catch (Exception e){
                 Console.WriteLine(e.Message);
+                if (!blRtn && backupname != null && File.Exists(backupname))
+                {
+                    try
+                    {
+                        File.Move(backupname, dstname);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
             return blRtn;
         }

@@ -377,23 +377,39 @@ namespace TELRARA900VersionUp.Utilities.FileUnit
         public bool FileRename(string srcname, string dstname)
         {
             bool result = false;
+            string backupname = null;
 
             try
             {
                 if (File.Exists(dstname))
                 {
-                    // The destination is deleted first because File.Move throws when the
+                    // The destination is set aside first because File.Move throws when the
                     // destination already exists. If the move then fails, the old destination is
-                    // already gone.
-                    File.Delete(dstname);
+                    // put back.
+                    backupname = dstname + "." + Guid.NewGuid().ToString("N");
+                    File.Move(dstname, backupname);
                 }
 
                 File.Move(srcname, dstname);
                 result = true;
 
+                if (backupname != null)
+                {
+                    File.Delete(backupname);
+                }
             }
             catch (Exception)
             {
+                if (!result && backupname != null && File.Exists(backupname))
+                {
+                    try
+                    {
+                        File.Move(backupname, dstname);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
 
             return result;
