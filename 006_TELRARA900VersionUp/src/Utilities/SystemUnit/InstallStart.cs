@@ -500,8 +500,8 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
             if (ServerInfoTable.Instance.fmNodeNoReserve(srvtable, ref fmNoAlloc) == false)
             {
                 // Rollback removes only nodes added in this call. When mFlag is false, brkAliveId
-                // holds the existing broker id, so this line would delete that broker.
-                nodeInfoRoleDB(brkAliveId);
+                // holds the existing broker id, so that broker is kept.
+                if (mFlag == true) nodeInfoRoleDB(brkAliveId);
                 MessageBox.Show("Database access Error(4103)!!");
                 return rtc;
             }
@@ -509,6 +509,7 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
             // Matching-server node: type 1 with the free number reserved above.
             if (nodeInfoSetToDB(brokerIp, ref fmAliveId, faceIp, "80", 1, fmNoAlloc, 0, 0) == false)
             {
+                if (mFlag == true) nodeInfoRoleDB(brkAliveId);
                 MessageBox.Show("Database access Error(4104)!!");
                 return rtc;
             }
