@@ -81,8 +81,8 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
             if (ServerInfoTable.Instance.fmNodeNoReserve(srvtable, ref fmNoAlloc) == false)
             {
                 // When mFlag is false, brkAliveId is the id of the existing broker, not one added
-                // here, so this rollback deletes that broker.
-                nodeInfoRoleDB(brkAliveId);
+                // here, so it is only rolled back when mFlag is true.
+                if (mFlag == true) nodeInfoRoleDB(brkAliveId);
                 emsg = "Database access Error(4103)!!";
                 return rtc;
             }
@@ -95,6 +95,7 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
             // Matching-server node: type 1 with the reserved free number.
             if (nodeInfoSetToDB(brokerIp, ref fmAliveId, faceIp, "80", 1, fmNoAlloc, 0, 0) == false)
             {
+                if (mFlag == true) nodeInfoRoleDB(brkAliveId);
                 emsg = "Database access Error(4104)!!";
                 return rtc;
             }
