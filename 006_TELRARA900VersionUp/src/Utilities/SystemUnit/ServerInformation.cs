@@ -42,14 +42,18 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
         /// <returns>True:정상체크, False:Error</returns>
         public bool serverInformationCheck(string faceIp, string brokerIp, bool mFlag, ref string emsg)
         {
-            // The face matching server's MAC lookup result is ignored, so faceMac stays empty when
-            // no active IPv4 adapter holds faceIp and the method still goes on to save.
+            // When no active IPv4 adapter holds faceIp, the face matching MAC lookup fails and the
+            // method returns false without saving.
             bool retBool = false;
             string brokerMac = string.Empty;            
             string faceMac = string.Empty;
 
             // 얼굴매칭 서버 정보 구하기.
-            serverMacAddressGet(faceIp, ref faceMac, ref emsg);
+            if (!serverMacAddressGet(faceIp, ref faceMac, ref emsg))
+            {
+                emsg = "Mac Address Error!";
+                return retBool;
+            }
 
             // 1. 다른 브로커 서버와 연결이 되었을 경우.
             if (!mFlag)
