@@ -66,8 +66,8 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
         /// <returns>true:성공, false:실패</returns>
         public bool ServiceStart(string procname)
         {
-            // Starts as true and is never set to false, so exceptions and pending states also
-            // return true; only the console output shows them.
+            // Starts as true and is set to false only when an exception is thrown, so pending
+            // states still return true; only the console output shows them.
             bool retBool = true;
 
             try
@@ -105,6 +105,7 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
             catch (Exception ex)
             {
                 Console.WriteLine("ServiceStart(" + procname + "): " + ex.Message);
+                retBool = false;
             }
 
             return retBool;
@@ -151,6 +152,7 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
             catch (Exception ex)
             {
                 Console.WriteLine("ServiceStop(" + procname + "): " + ex.Message);
+                retBool = false;
             }
 
             return retBool;
