@@ -231,10 +231,18 @@ namespace TELRARA900VersionUp.Utilities
                 conn.Open();
 
                 //ロール作成
-                createRole(BRK_INFO[1], BRK_INFO[2], conn, out strCrateDbLog);
+                if (!createRole(BRK_INFO[1], BRK_INFO[2], conn, out strCrateDbLog))
+                {
+                    message = strCrateDbLog;
+                    return rtnFlag;
+                }
 
                 //データベース作成
-                createDB(BRK_INFO[0], BRK_INFO[1], conn, out strCrateDbLog);
+                if (!createDB(BRK_INFO[0], BRK_INFO[1], conn, out strCrateDbLog))
+                {
+                    message = strCrateDbLog;
+                    return rtnFlag;
+                }
 
 
                 rtnFlag = true;
@@ -279,10 +287,18 @@ namespace TELRARA900VersionUp.Utilities
                 conn.Open();
 
                 //ロール作成
-                createRole(OMM_INFO[1], OMM_INFO[2], conn, out strCrateDbLog);
+                if (!createRole(OMM_INFO[1], OMM_INFO[2], conn, out strCrateDbLog))
+                {
+                    message = strCrateDbLog;
+                    return rtnFlag;
+                }
 
                 //データベース作成
-                createDB(OMM_INFO[0], OMM_INFO[1], conn, out strCrateDbLog);
+                if (!createDB(OMM_INFO[0], OMM_INFO[1], conn, out strCrateDbLog))
+                {
+                    message = strCrateDbLog;
+                    return rtnFlag;
+                }
 
 
                 rtnFlag = true;
@@ -320,10 +336,18 @@ namespace TELRARA900VersionUp.Utilities
                 conn.Open();
 
                 //ロール作成
-                createRole(MM_INFO[1], MM_INFO[2], conn, out strCrateDbLog);
+                if (!createRole(MM_INFO[1], MM_INFO[2], conn, out strCrateDbLog))
+                {
+                    message = strCrateDbLog;
+                    return rtnFlag;
+                }
 
                 //データベース作成
-                createDB(MM_INFO[0], MM_INFO[1], conn, out strCrateDbLog);
+                if (!createDB(MM_INFO[0], MM_INFO[1], conn, out strCrateDbLog))
+                {
+                    message = strCrateDbLog;
+                    return rtnFlag;
+                }
 
 
                 rtnFlag = true;
@@ -401,6 +425,7 @@ namespace TELRARA900VersionUp.Utilities
                 {
                     hostAddr = dr.GetString(2);
                 }
+                dr.Close();
 
                 //
                 // SELECT
@@ -425,8 +450,7 @@ namespace TELRARA900VersionUp.Utilities
                     try
                     {
                         // Each destination host is resolved to a MAC address here. If this throws,
-                        // that destination is skipped and never migrated, but it is still removed
-                        // when the table is dropped.
+                        // the destination is kept without a MAC and migrated by host.
                         byte[] blHostMac = MacGet.Instance.getMacAddress(nInfo._host);
                         string strHostMac = string.Empty;
 
@@ -446,7 +470,7 @@ namespace TELRARA900VersionUp.Utilities
                     }
                     catch (Exception e)
                     {
-                        continue;
+                        nInfo._mac = null;
                     }
                     ommList.Add(nInfo);
                 }
@@ -500,17 +524,17 @@ namespace TELRARA900VersionUp.Utilities
                 {
                     if ( !dr.IsDBNull(1) )
                     {
-                        // Hashtable.Add throws on a duplicate key. Two live terminal_info rows
-                        // with the same MAC or the same host abort this stage, and the table is
-                        // not dropped.
-                        brkMac.Add(dr.GetString(1) , dr.GetInt32(0).ToString() );
+                        // When two live terminal_info rows share the same MAC or the same host,
+                        // the seq of the later row is kept.
+                        brkMac[dr.GetString(1)] = dr.GetInt32(0).ToString();
                     }
 
                     if (!dr.IsDBNull(2) )
                     {
-                        brkHost.Add( dr.GetString(2) , dr.GetInt32(0).ToString() );
+                        brkHost[dr.GetString(2)] = dr.GetInt32(0).ToString();
                     }
                 }
+                dr.Close();
 
                 foreach (Object o in ommList)
                 {
@@ -519,6 +543,7 @@ namespace TELRARA900VersionUp.Utilities
 
 
                     //MAC アドレスをキーにして探す
+                    if (info._mac == null) info._mac = "";
                     string strSeq = (string)brkMac[info._mac];
                     if (strSeq == null)
                     {
@@ -564,6 +589,7 @@ namespace TELRARA900VersionUp.Utilities
                     //
                     // NpgsqlCommand クラスのインスタンス化
                     //
+                    if (strSql2.Length == 0) continue;
                     Npgsql.NpgsqlCommand cmd2 = new Npgsql.NpgsqlCommand(strSql2, cnOMM);
 
                     //
