@@ -115,7 +115,14 @@ namespace telrara900ServiceStop
                     case 2:
                     case 3:
                         // 起動済・起動中
-                        sc.Stop();     // サービスを停止する
+                        try
+                        {
+                            sc.Stop();     // サービスを停止する
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.WriteLine("StopProcExe...TELRARA900(" + name + "): " + ex.Message);
+                        }
                         StopWait(sc, span);
                         break;
                 }
@@ -288,11 +295,15 @@ namespace telrara900ServiceStop
                         string line = sr.ReadLine();
                         num++;
 
-                        // Reading stops at end of file or at the first line shorter than 23
-                        // characters, so lines after a short one are never examined.
-                        if (line == null || line.Length < 23)
+                        // Reading stops at end of file; lines shorter than 23 characters
+                        // are skipped.
+                        if (line == null)
                         {
                             break;
+                        }
+                        if (line.Length < 23)
+                        {
+                            continue;
                         }
                         string data = line.Substring(0, 23);
 

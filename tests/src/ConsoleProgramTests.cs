@@ -66,7 +66,7 @@ namespace TELRARA900.Tests
             string logDir = Path.Combine(dir, "C:", "TELRARA900", "logs", "pps", date);
             Directory.CreateDirectory(logDir);
             string stamp = DateTime.UtcNow.AddMinutes(5).ToString("yyyy-MM-dd HH:mm:ss:fff");
-            File.WriteAllLines(Path.Combine(logDir, "pps_" + date + ".log"), new[] { stamp + " MDDB close done." });
+            File.WriteAllLines(Path.Combine(logDir, "pps_" + date + ".log"), new[] { "", stamp + " MDDB close done." });
             Process pps = TestEnv.StartNamed(dir, "PPS");
             try
             {
