@@ -198,6 +198,7 @@ namespace TELRARA900VersionUp.Utilities
                     // The partial day is rounded up, e.g. a record 3 days 10 hours old gives
                     // ts.Days 3 and del_term 4.
                     del_term = ts.Days + 1;
+                    result = true;
                 }
             }
             catch (NpgsqlException ne)
@@ -295,7 +296,11 @@ namespace TELRARA900VersionUp.Utilities
                     }
 
                     // SQL実行
-                    executeSql(sql, conn, out message1);
+                    if (!executeSql(sql, conn, out message1))
+                    {
+                        message = message1;
+                        return results;
+                    }
                 }
 
                 // 処理成功
@@ -337,11 +342,15 @@ namespace TELRARA900VersionUp.Utilities
                 string message1 = "";
                 conn.Open();
                 // Create RoleとDBの作成
-                createRole(BRK_INFO[1], BRK_INFO[2], conn, out message1);
-                createDB(BRK_INFO[0], BRK_INFO[1], conn, out message1);
+                if (!createRole(BRK_INFO[1], BRK_INFO[2], conn, out message1) ||
+                    !createDB(BRK_INFO[0], BRK_INFO[1], conn, out message1))
+                {
+                    message = message1;
+                    return result;
+                }
 
-                // Still true when either step failed with a database error, because both helpers
-                // catch those errors themselves.
+                // Both helpers catch database errors themselves, so their results are checked
+                // above.
                 result = true;
             }
             catch (NpgsqlException ne)
@@ -378,8 +387,12 @@ namespace TELRARA900VersionUp.Utilities
                 string message1 = "";
                 conn.Open();
                 // Create RoleとDBの作成
-                createRole(OMM_INFO[1], OMM_INFO[2], conn, out message1);
-                createDB(OMM_INFO[0], OMM_INFO[1], conn, out message1);
+                if (!createRole(OMM_INFO[1], OMM_INFO[2], conn, out message1) ||
+                    !createDB(OMM_INFO[0], OMM_INFO[1], conn, out message1))
+                {
+                    message = message1;
+                    return result;
+                }
 
                 result = true;
             }
@@ -417,8 +430,12 @@ namespace TELRARA900VersionUp.Utilities
                 string message1 = "";
                 conn.Open();
                 // Create RoleとDBの作成
-                createRole(MM_INFO[1], MM_INFO[2], conn, out message1);
-                createDB(MM_INFO[0], MM_INFO[1], conn, out message1);
+                if (!createRole(MM_INFO[1], MM_INFO[2], conn, out message1) ||
+                    !createDB(MM_INFO[0], MM_INFO[1], conn, out message1))
+                {
+                    message = message1;
+                    return result;
+                }
 
                 result = true;
             }
