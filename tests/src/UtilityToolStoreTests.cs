@@ -11,7 +11,7 @@ namespace TELRARA900.Tests
     // 005's jobs on Redis, the face index and backup files.
     public partial class UtilityToolTests
     {
-        // Job 2: BestShotMonitorPage reads one FM node's Redis (db 4) into DtCamRcvTable, adds the
+        // BestShotMonitorPage reads one FM node's Redis (db 4) into DtCamRcvTable, adds the
         // camera addresses from camera_info and exports the table to CSV.
         [Fact]
         public void BestShot_counts_from_redis_with_camera_addresses_export_to_csv()
@@ -53,7 +53,7 @@ namespace TELRARA900.Tests
                 File.ReadAllLines(csv).Skip(1));
         }
 
-        // Job 7: the MDDB page lists MM mddb_info, checks the index through MddbInterface, and after
+        // The MDDB page lists MM mddb_info, checks the index through MddbInterface, and after
         // a recovery deletes the face data outside the recovered ids and stores the top memory id.
         [Fact]
         public void Mddb_check_finds_the_missing_part_and_recovery_keeps_only_the_index_data()
@@ -110,7 +110,7 @@ namespace TELRARA900.Tests
             Call(Of("MddbIndex"), "MddbIndexSearch");
         }
 
-        // Job 8: the backup writes a batch running pg_dump from POSTGRE_EXE_PATH (starting it fails
+        // The backup writes a batch running pg_dump from POSTGRE_EXE_PATH (starting it fails
         // off Windows) and zips the dump; the restore writes psql for the pre-restore SQL and the dump.
         [Fact]
         public void Backup_and_restore_write_their_batches_and_the_zip_round_trips_the_dump()

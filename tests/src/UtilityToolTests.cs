@@ -73,7 +73,7 @@ namespace TELRARA900.Tests
                 return cmd.ExecuteScalar();
         }
 
-        // Job 1: MainWindow reads this server's addresses from OMM parameter_info at start.
+        // MainWindow reads this server's addresses from OMM parameter_info at start.
         [Fact]
         public void Address_lookup_reads_broker_server_and_mac_from_OMM_and_fails_without_the_mac_row()
         {
@@ -133,7 +133,7 @@ namespace TELRARA900.Tests
             }
         }
 
-        // Job 6's export: thumbnails are copied under the camera number into a fresh export folder.
+        // The alarm export: thumbnails are copied under the camera number into a fresh export folder.
         [Fact]
         public void Alarm_export_remakes_the_folder_and_copies_images_under_the_camera_number()
         {
@@ -151,7 +151,7 @@ namespace TELRARA900.Tests
             Assert.Equal(new[] { "007_face.jpg" }, Directory.GetFiles(export).Select(Path.GetFileName));
         }
 
-        // Job 9: the data initialise tab empties each table through its Db class.
+        // The data initialise tab empties each table through its Db class.
         [Fact]
         public void Data_initialise_empties_the_face_alarm_temporary_camera_and_terminal_tables()
         {
