@@ -325,7 +325,7 @@ namespace TELRARA900ShutdownMonitor
                             {
                                 // The first matching line at or after startDate is enough. Lines
                                 // whose stamp does not parse are skipped.
-                                if (0 <= line.IndexOf(str1))
+                                if (0 <= line.IndexOf(level == 1 ? str2 : str1))
                                 {
                                     jret = true;
                                     break;

@@ -831,10 +831,9 @@ namespace TELRARA900VersionUp
             bool bRet = false;
             string mypath = TELRARA900VersionUp.Utilities.FileUnit.FileUtility.Instance.CurrentDirectoryGet() + "\\" + TELRARA900VersionUp.Properties.Settings.Default.MDDB_CHECK_PROG;
 
-            // This step always reports success; the exit result of the checker program is not
+            // Fails when the checker program could not be started; its exit result is not
             // inspected.
-            TELRARA900VersionUp.Utilities.SystemUnit.ProcessControl.Instance.ExtUacProcessStartWait(mypath);
-            bRet = true;
+            bRet = TELRARA900VersionUp.Utilities.SystemUnit.ProcessControl.Instance.ExtUacProcessStartWait(mypath);
 
             return bRet;
         }

@@ -10,7 +10,7 @@ namespace TELRARA900.Tests
     {
         // 003's telrara900ServiceStop: the timer's log check, the path that kills a service that
         // logged its stop line (ServiceController is not implemented under Mono).
-        static object StopperFor(string logFile, DateTime startDate)
+        static object StopperFor(string logFile, DateTime startDate, int level = 0)
         {
             Type t = Type.GetType("TELRARA900ShutdownMonitor.telrara900ServiceStop, TELRARA900ShutdownMonitor", true);
             object stop = Activator.CreateInstance(t, true);
@@ -18,6 +18,7 @@ namespace TELRARA900.Tests
             t.GetField("name", f).SetValue(stop, "PPS");
             t.GetField("logFilePath", f).SetValue(stop, logFile);
             t.GetField("startDate", f).SetValue(stop, startDate);
+            t.GetField("chkLevel", f).SetValue(stop, level);
             return stop;
         }
 
@@ -43,6 +44,12 @@ namespace TELRARA900.Tests
                 Assert.False(pps.WaitForExit(500));
                 File.AppendAllLines(log, new[] { "", start.AddMinutes(2).ToString("yyyy-MM-dd HH:mm:ss:fff") + " MDDB close done." });
                 Tick(stop);
+                Assert.True(pps.WaitForExit(10000));
+
+                // Level 1 waits for LOG_STOP_CHAR2 instead.
+                File.WriteAllLines(log, new[] { start.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss:fff") + " metaStrageManager shutdown prosess done." });
+                pps = TestEnv.StartNamed(dir, "PPS");
+                Tick(StopperFor(log, start, 1));
                 Assert.True(pps.WaitForExit(10000));
             }
             finally

@@ -67,7 +67,7 @@ namespace CydeRio.SubWindows
         private ProcessMessageWindow MessageProc;
         /// <summary>
         /// This is static, so it is shared by every TerminalAdd window. It is reset to -1 for each
-        /// new dialog and set to 0 after any save attempt.
+        /// new dialog and set to 0 after a save that succeeded.
         /// </summary>
         public static int _status = -1;
 
@@ -258,6 +258,12 @@ namespace CydeRio.SubWindows
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
+            btnAdd_Click_Sub(sender, e);
+        }
+
+        private bool btnAdd_Click_Sub(object sender, RoutedEventArgs e)
+        {
+            bool status = false;
             int idx = cmbTerminalType.SelectedIndex;
             string type = (idx == -1) ? string.Empty : cmbTypeTbl[0][idx];
 
@@ -275,33 +281,38 @@ namespace CydeRio.SubWindows
                 if ((macAddressCheck() == false) && (str != TERM_ASC970) && (str != TERM_GSCCENTER))
                 {
                     MessageBox.Show(Properties.Resources.dmsg5005, Properties.Resources.dmsg0030, MessageBoxButton.OK, MessageBoxImage.Warning);
-                    return;
+                    return status;
                 }
 
                 if (intTerminalMode != (int)TERM_MODE_EDIT)
                 {
-                    terminalSetToDB();
-                    // The form is reset only in add mode, so several terminals can be entered in a
-                    // row. In edit mode the fields stay as entered.
-                    TerminalDispInit();
+                    status = terminalSetToDB();
+                    // The form is reset only in add mode after a save, so several terminals can be
+                    // entered in a row. In edit mode the fields stay as entered.
+                    if (status)
+                    {
+                        TerminalDispInit();
+                    }
                 }
                 else
                 {
-                    terminalUpdateToDB();
+                    status = terminalUpdateToDB();
                 }
-                // _status becomes 0 once a save has been attempted, even if validation or the
-                // database call failed inside terminalSetToDB or terminalUpdateToDB, because their
-                // return values are ignored.
-                _status = 0;
+                if (status)
+                {
+                    _status = 0;
+                }
             }
+            return status;
         }
 
         private void btnAddClose_Click(object sender, RoutedEventArgs e)
         {
-            // The window closes whether or not the add or update succeeded, because btnAdd_Click
-            // reports no result.
-            btnAdd_Click(sender, e);
-            Close();
+            // The window closes only when the add or update succeeded.
+            if (btnAdd_Click_Sub(sender, e))
+            {
+                Close();
+            }
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)

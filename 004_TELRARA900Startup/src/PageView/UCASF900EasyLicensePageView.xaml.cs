@@ -405,8 +405,7 @@ namespace TELRARA900Startup.PageView
                             Console.WriteLine("It was added {0} lines in table license_info", nColumns);
                             // Marks the row as saved so that a later Register click in the same
                             // session does not insert it again. If an insert throws, the rows
-                            // after it keep state 2 and the catch below does not stop activation
-                            // from running.
+                            // after it keep state 2 and the catch below leaves the method.
                             dr["LicenseKeyState"] = 1;
                         }
 
@@ -416,6 +415,7 @@ namespace TELRARA900Startup.PageView
                 {
                     MessageBox.Show(Properties.Resources.dmsg0202 + Environment.NewLine + e2.Message, Properties.Resources.dmsg0040, MessageBoxButton.OK, MessageBoxImage.Hand);
                     Console.WriteLine("Error DB Insert failed");
+                    return;
                 }
                 finally
                 {

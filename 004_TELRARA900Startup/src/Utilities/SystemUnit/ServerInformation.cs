@@ -30,8 +30,8 @@ namespace TELRARA900Startup.Utilities.SystemUnit
         #endregion
 
         /// <summary>
-        /// faceIp should be a local IPv4 address. If no up interface has it, faceMac stays empty
-        /// and the check still continues. In master mode the broker is this machine. In slave mode
+        /// faceIp should be a local IPv4 address. If no up interface has it, the check fails
+        /// and nothing is saved. In master mode the broker is this machine. In slave mode
         /// the broker's MAC is read from its "BRK" database.
         /// </summary>
         public bool serverInformationCheck(string faceIp, string brokerIp, bool mFlag, ref string emsg)
@@ -41,7 +41,11 @@ namespace TELRARA900Startup.Utilities.SystemUnit
             string brkMac = string.Empty;
             string faceMac = string.Empty;
 
-            serverMacAddressGet(faceIp, ref faceMac, ref emsg);
+            if (!serverMacAddressGet(faceIp, ref faceMac, ref emsg))
+            {
+                emsg = "Mac Address Error!";
+                return ret;
+            }
 
             // slave
             if (!mFlag)

@@ -427,14 +427,7 @@ namespace TELRARA900VersionUp.Utilities.FileUnit
 
             try
             {
-                if (File.Exists(dstname))
-                {
-                    // As in FileRename, the old destination is deleted first, so a failed copy
-                    // leaves none.
-                    File.Delete(dstname);
-                }
-
-                File.Copy(srcname, dstname);
+                File.Copy(srcname, dstname, true);
                 result = true;
             }
             catch (Exception ex)
