@@ -12,7 +12,7 @@ namespace TELRARA900.Tests
     public partial class UtilityToolTests
     {
         // BestShotMonitorPage reads one FM node's Redis (db 4) into DtCamRcvTable, adds the
-        // camera addresses from camera_info and exports the table to CSV.
+        // camera addresses from camera_info, exports the table to CSV and sorts it by a header.
         [Fact]
         public void BestShot_counts_from_redis_with_camera_addresses_export_to_csv()
         {
@@ -51,6 +51,10 @@ namespace TELRARA900.Tests
             Func<int, string> hours = h => string.Join(",", Enumerable.Range(0, 24).Select(i => i == h ? (h == 5 ? "7" : "3") : "0"));
             Assert.Equal(new[] { "127.0.0.1,1,127.0.0.11,2024/03/01 05:30:00," + hours(5), "127.0.0.1,2,,2024/03/01 06:10:00," + hours(6) },
                 File.ReadAllLines(csv).Skip(1));
+            // A click on the blank or a Term header sorts by "" and keeps the rows.
+            object[] sort = { "", 1, null };
+            Assert.True((bool)Call(table, "CamRcvTableSort", sort));
+            Assert.Equal(2, ((DataTable)sort[2]).Rows.Count);
         }
 
         // The MDDB page lists MM mddb_info, checks the index through MddbInterface, and after

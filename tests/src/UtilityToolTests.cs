@@ -97,7 +97,19 @@ namespace TELRARA900.Tests
             }
         }
 
-        // Jobs 5 and 6: the temporary-receive and alarm lists read OMM through npgsqlcmd, which turns
+        // The server and camera pages (005's Utility, also built into 001, 004 and 006) match
+        // addresses through ipV4AddressSameCheck: an address that does not parse matches none.
+        [Fact]
+        public void Same_address_check_never_matches_an_unparsable_address()
+        {
+            object u = Of("Utility");
+            Assert.True((bool)Call(u, "ipV4AddressSameCheck", "127.0.0.1", "127.0.0.1"));
+            Assert.False((bool)Call(u, "ipV4AddressSameCheck", "127.0.0.1", "127.0.0.2"));
+            Assert.False((bool)Call(u, "ipV4AddressSameCheck", "", "127.0.0.1"));
+            Assert.False((bool)Call(u, "ipV4AddressSameCheck", "127.0.0.1", "camera"));
+        }
+
+        // The temporary-receive and alarm lists read OMM through npgsqlcmd, which turns
         // the local From/To range into UTC; rows are shown newest first, and To includes its minute.
         [Fact]
         public void Date_range_query_converts_local_range_to_utc_and_an_empty_range_reads_nothing()

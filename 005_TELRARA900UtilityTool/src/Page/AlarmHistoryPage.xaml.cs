@@ -322,6 +322,11 @@ namespace TELRARA900UtilityTool.Page
                     {
                         readPtr++;
                     }
+                    if (readPtr < 0)
+                    {
+                        MessageBox.Show("Alarm no. Illegal !!", "Import", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                 }
                 catch
                 {
@@ -433,8 +438,14 @@ namespace TELRARA900UtilityTool.Page
                     return;
                 }
                 skipButton(false);
-                // Non-numeric text throws here; 0 is moved to 1.
-                int value = Convert.ToInt32(AlarmNo.Text);
+                // Non-numeric text is refused; 0 is moved to 1.
+                int value;
+                if (!int.TryParse(AlarmNo.Text, out value))
+                {
+                    MessageBox.Show("Alarm no. Illegal !!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    skipButton(true);
+                    return;
+                }
                 if (value == 0)
                 {
                     value++;

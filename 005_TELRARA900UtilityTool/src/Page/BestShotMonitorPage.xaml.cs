@@ -388,14 +388,13 @@ namespace TELRARA900UtilityTool.Page
             string svIpa = (string)arr[0];
             NpgsqlConnection conn = null;
 
-            // On a failed connection the node table is left as it was, because nodeTableInit only
-            // runs after the connection succeeds.
+            // On a failed connection the node table is left empty.
+            DtNodeTable.Instance.nodeTableInit();
             if (!DbConnect.Instance.ConnectPostgre(svIpa, "BRK", ref conn))
             {
                 waitDispOffByThread();
                 return;
             }
-            DtNodeTable.Instance.nodeTableInit();
             long nid = 0;
             short ndno = 0;
             string ipa = string.Empty;
@@ -410,6 +409,8 @@ namespace TELRARA900UtilityTool.Page
                 logWrite(s);
                 DtNodeTable.Instance.nodeTableAdd(nid, ndno, ipa);
             }
+            if (reader != null) reader.Close();
+            DbConnect.Instance.ClosePostgre(conn);
 
             waitDispOffByThread();
         }
@@ -516,6 +517,8 @@ namespace TELRARA900UtilityTool.Page
                 {
                     DtCamRcvTable.Instance.CamRcvTableIpaSet(svIpa, cid.ToString(), cipa);
                 }
+                if (reader != null) reader.Close();
+                DbConnect.Instance.ClosePostgre(conn);
             }
             // Runs even if the database connection fails, so the wait window always closes.
             waitDispOffByThread();

@@ -427,9 +427,8 @@ namespace TELRARA900UtilityTool.Page
             }
             catch (Exception ex)
             {
-                // The error is only written to the console. ret keeps its last value, so the
-                // caller may still report success with a partly filled table.
                 Console.WriteLine("svcLogTableLoad: " + ex.Message);
+                ret = false;
             }
             finally
             {

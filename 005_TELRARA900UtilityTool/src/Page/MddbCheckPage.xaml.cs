@@ -1340,14 +1340,12 @@ namespace TELRARA900UtilityTool.Page
                     // topmemid is the empty string here, so the top member id stored for the
                     // config file is cleared rather than set from the check result table.
                     DbMddbInfo.Instance.UpdateTopmemID(filename, topmemid);
+                    threadStatus = true;
                 }
                 else
                 {
                     LogWrite.Instance.LogWriteData("mddbIndexInitExecute: failed");
                 }
-                // Same as the reload worker: a false return from MddbIndexInfo is only logged, and
-                // the caller still gets success.
-                threadStatus = true;
             }
             catch (Exception e)
             {

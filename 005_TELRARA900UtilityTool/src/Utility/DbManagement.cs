@@ -148,11 +148,16 @@ namespace TELRARA900UtilityTool.Utility
                     sw.Close();
                     Process p = Process.Start(batFile);
 
-                    // Blocks the calling thread until the batch process exits. true means only
-                    // that it exited; pg_dump's exit code is not read.
+                    // Blocks the calling thread until the batch process exits; a pg_dump exit code
+                    // other than 0 fails the backup.
                     do
                     {
                     } while (p.HasExited == false);
+                    if (p.ExitCode != 0)
+                    {
+                        LogWrite.Instance.LogWriteData(dbName + "(Backup):pg_dump exit code " + p.ExitCode);
+                        return ret;
+                    }
                     LogWrite.Instance.LogWriteData(dbName + " Successfully Backed up at " + savePath);
                     ret = true;
                 }

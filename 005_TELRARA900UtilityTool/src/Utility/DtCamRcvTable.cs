@@ -224,10 +224,13 @@ namespace TELRARA900UtilityTool.Utility
                     ascStr = SORT_STR_DESC;
                 }
 
-                // _sortStr must be a column name. For example, "Time05" with 0 gives "Time05
-                // DESC". Hour columns are strings, so values sort as text, which puts "10" before
-                // "9".
-                view.Sort = _sortStr + " " + ascStr;
+                // _sortStr is a column name, or empty to keep the order. For example, "Time05"
+                // with 0 gives "Time05 DESC". Hour columns are strings, so values sort as text,
+                // which puts "10" before "9".
+                if (_sortStr != string.Empty)
+                {
+                    view.Sort = _sortStr + " " + ascStr;
+                }
 
 
                 foreach (DataRowView dr in view)

@@ -91,14 +91,14 @@ namespace TELRARA900UtilityTool.Utility
         // IP Address Same Address Check
         // ------------------------------------------------------------
         public bool ipV4AddressSameCheck( string ip1, string ip2 ) {
-            // Starts true and is returned unchanged when either address fails to parse. The loop
-            // only clears it on a differing byte.
+            // An address that fails to parse is never the same. The loop only clears bRet on a
+            // differing byte.
             bool bRet = true;
             byte[] b1 = new byte[4];
             byte[] b2 = new byte[4];
 
-            if( !ParseAddress.Instance.ipAddressGet( ip1, ref b1 ) ) return bRet;
-            if( !ParseAddress.Instance.ipAddressGet( ip2, ref b2 ) ) return bRet;
+            if( !ParseAddress.Instance.ipAddressGet( ip1, ref b1 ) ) return false;
+            if( !ParseAddress.Instance.ipAddressGet( ip2, ref b2 ) ) return false;
             for( int i = 0; i < 4; i++ ) {
                 if( b1[i] != b2[i] ) bRet = false;
             }
