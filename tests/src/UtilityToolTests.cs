@@ -86,6 +86,12 @@ namespace TELRARA900.Tests
                 object[] a = { "", "", "" };
                 Assert.True((bool)Call(lookup, "serverIpAddressGet", a));
                 Assert.Equal(new object[] { "127.0.0.2", "127.0.0.3", "00:11:22:33:44:55" }, a);
+                // The MAC lookup closes its reader, so the caller's connection takes the next command.
+                using (var conn = Connect("OMM"))
+                {
+                    Call(lookup, "brokerMacGet", conn, "");
+                    Assert.Equal(1, new NpgsqlCommand("SELECT 1", conn).ExecuteScalar());
+                }
                 TestEnv.Sql("OMM", "DELETE FROM parameter_info WHERE key1 = 'broker_1' AND key2 = 'mac_address'");
                 Assert.False((bool)Call(lookup, "serverIpAddressGet", a));
             }

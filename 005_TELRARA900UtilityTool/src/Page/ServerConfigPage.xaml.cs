@@ -1685,9 +1685,8 @@ namespace TELRARA900UtilityTool.Page
             {
                 string _ipa = (string)nRow[DB_NODE_IPA];
                 short _type = (short)nRow[DB_NODE_TYPE];
-                // Unlike nodeErrorSet, the node type is not compared, so the first node with this
-                // address of any type is cleared.
-                if (Utility.Utility.Instance.ipV4AddressSameCheck(ipa, _ipa))
+                // As in nodeErrorSet, the first node of this type with this address is cleared.
+                if (nodeType == _type && Utility.Utility.Instance.ipV4AddressSameCheck(ipa, _ipa))
                 {
                     long _alive = (long)nRow[DB_NODE_ALIVEID];
                     rt = nodeErrorTableDel(_alive);

@@ -201,6 +201,10 @@ namespace CydeRio.Utilities.DataBaseUnit
                 // 0201
                 Console.WriteLine(ex.Message);
             }
+            finally
+            {
+                if (dr != null) dr.Close();
+            }
 
             return ret;
         }

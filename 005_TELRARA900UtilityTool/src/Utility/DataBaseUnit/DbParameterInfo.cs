@@ -105,6 +105,10 @@ namespace TELRARA900UtilityTool.Utility.DataBaseUnit
             {
                 Console.WriteLine(ex1.Message);
             }
+            finally
+            {
+                if (macdr != null) macdr.Close();
+            }
 
             return flg;
         }
