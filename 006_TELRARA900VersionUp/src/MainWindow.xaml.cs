@@ -1205,7 +1205,7 @@ namespace TELRARA900VersionUp
             //-- do nothing
             if (table == "")
             {
-                return bRet;
+                return true;
             }
 
             //-- do execute

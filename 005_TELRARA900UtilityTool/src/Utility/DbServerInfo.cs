@@ -483,7 +483,7 @@ namespace TELRARA900UtilityTool.Utility
 
         private bool parameterInfoUpdateCommon(NpgsqlConnection conn, string brokerIp, string brokerMac, string faceIp, string faceMac, string aliveId, string nodeNo, string mngPort, string port)
         {
-            // Twelve UPDATEs run inside one transaction on conn. If any of them throws, Commit is
+            // Thirteen UPDATEs run inside one transaction on conn. If any of them throws, Commit is
             // never reached, and the caller's Close discards the open transaction, so no key
             // changes.
             bool ret = false;
@@ -502,7 +502,7 @@ namespace TELRARA900UtilityTool.Utility
                 updCmd.Parameters.Add(new NpgsqlParameter("key2", DbType.String));
                 updCmd.Parameters.Add(new NpgsqlParameter("value", DbType.String));
 
-                // Prepared once and then executed twelve times with only the parameter values
+                // Prepared once and then executed thirteen times with only the parameter values
                 // changed.
                 updCmd.Prepare();
 
@@ -514,6 +514,9 @@ namespace TELRARA900UtilityTool.Utility
                 // ip_address.
                 updCmd.Parameters["key2"].Value = KEY2_MANAGE_IPA;
                 updCmd.Parameters["value"].Value = brokerIp;
+                updCmd.ExecuteNonQuery();
+                updCmd.Parameters["key2"].Value = KEY2_MANAGE_PORT;
+                updCmd.Parameters["value"].Value = mngPort;
                 updCmd.ExecuteNonQuery();
 
                 //  画像保存先path

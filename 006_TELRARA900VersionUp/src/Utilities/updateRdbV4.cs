@@ -145,8 +145,8 @@ namespace TELRARA900VersionUp.Utilities
         }
         /// <summary>
         /// Connects as the target database's own role, not as postgres, so the role and database
-        /// must already exist. If the connection fails, nothing is run. A file-read or database
-        /// exception stops the remaining files and makes the method return false.
+        /// must already exist. If the connection fails, nothing is run. A file-read error or a failed
+        /// script stops the remaining files and makes the method return false.
         /// </summary>
         private bool executeSqls(string[] db_info, string[] sqls, out string message)
         {
@@ -181,9 +181,12 @@ namespace TELRARA900VersionUp.Utilities
                         // 読み込んだ結果をすべて取得する
                         sql = sr.ReadToEnd();
                     }
-                    // The result and message from executeSql are not used here. A failure inside
-                    // executeSql that does not throw does not stop the loop.
-                    executeSql( sql, conn, out strMessage );
+                    // A script that fails stops the remaining files with its message.
+                    if (!executeSql( sql, conn, out strMessage ))
+                    {
+                        message = strMessage;
+                        return rtn;
+                    }
                 }
                 
 

@@ -301,7 +301,7 @@ namespace CydeRio.Utilities.DataBaseUnit
 
 
             // In this broker variant every IP-bearing key points at brokerIp, including
-            // basic_message, rt_alarm and server. That is twelve updates in all.
+            // basic_message, rt_alarm and server. That is thirteen updates in all.
             try
             {
                 // 現在日付を取得
@@ -329,6 +329,9 @@ namespace CydeRio.Utilities.DataBaseUnit
                 comm.Parameters["key1"].Value = KEY1_BROKER1;                                       // broker_1
                 comm.Parameters["key2"].Value = KEY2_MANAGE_IPA;	                    // manage ip
                 comm.Parameters["value"].Value = brokerIp;
+                comm.ExecuteNonQuery();                                                             // Transaction
+                comm.Parameters["key2"].Value = KEY2_MANAGE_PORT;	                    // manage port
+                comm.Parameters["value"].Value = mgnPort;
                 comm.ExecuteNonQuery();                                                             // Transaction
                 
                 // broker_1 image path
@@ -539,6 +542,9 @@ namespace CydeRio.Utilities.DataBaseUnit
                 comm.Parameters["key1"].Value = KEY1_BROKER1;                                       // broker_1
                 comm.Parameters["key2"].Value = KEY2_MANAGE_IPA;	                    // manage ip
                 comm.Parameters["value"].Value = brokerIp;
+                comm.ExecuteNonQuery();                                                             // Transaction
+                comm.Parameters["key2"].Value = KEY2_MANAGE_PORT;	                    // manage port
+                comm.Parameters["value"].Value = mngPort;
                 comm.ExecuteNonQuery();                                                             // Transaction
 
                 // broker_1 image path

@@ -87,9 +87,9 @@ namespace TELRARA900VersionUp.Utilities.SystemUnit
                 {
                     service.Start();
                     Console.WriteLine("Wait up to " + procname + " starting...");
-                    // WaitForStatus without a timeout blocks the calling thread until the service
-                    // reports Running, with no upper limit.
-                    service.WaitForStatus(ServiceControllerStatus.Running);
+                    // Waits up to 15 minutes, the suite's PROCESS_WAIT_TIME default. A service that
+                    // never gets to Running times out into the catch, which returns false.
+                    service.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 15, 0));
                     Console.WriteLine(procname + " started !");
                     retBool = true;
                 }
